@@ -1,0 +1,97 @@
+using UnityEngine;
+
+public class AddNewUser : MonoBehaviour
+{
+    #region Member Variables
+
+    [SerializeField]
+    private UILabel descriptionText;
+
+    [SerializeField]
+    private UIInput inputBox;
+
+    [SerializeField] EditUsers userList;
+
+    [SerializeField] LabelNameSet bottomBar;
+
+    [SerializeField] UILabel notification;
+
+    [SerializeField] OKCancelDialog relaxedOrTimed;
+
+    private PlayerManager m_PlayerManager;
+
+
+
+    #endregion
+    #region Public Functions
+
+    public void SetUserMessage(string message)
+    {
+        TweenAlpha.Begin(notification.gameObject, 1.0f, 1.0f);
+        notification.text = message;
+    }
+
+    public void SubmitPressed()
+    {
+        //Play sound from audio manager
+        SoundManager.PlaySFX("undo");
+
+        //If the user's name exists
+        string temp = inputBox.value;
+        if (temp!=null && m_PlayerManager.UserExists(temp))
+        {
+            //Display error.
+            SetUserMessage("Username already exists");
+            inputBox.GetComponent<TweenColor>().ResetToBeginning();
+            inputBox.GetComponent<TweenColor>().enabled = true;
+        }
+        
+        //If the user entered a name
+        else if (!string.IsNullOrEmpty(temp))
+        {
+            m_PlayerManager.AddNewUser(temp);
+            m_PlayerManager.SwitchToUser(temp);
+            bottomBar.ChangeUserName();
+            gameObject.SetActive(false);
+            userList.AddUser(temp);
+            userList.HideDialog();
+            ScreenFader sf = NGUITools.FindInParents<ScreenFader>(gameObject);
+            m_PlayerManager.CurrentUser.IsTimed = false;
+            sf.DoFade(false);
+        }
+        else
+        {
+            TweenColor temp2 = inputBox.GetComponent<TweenColor>();
+            if (temp2 != null)
+            {
+                temp2.ResetToBeginning();
+                temp2.enabled = true;
+            }
+        }
+    }
+
+    public void CancelPressed()
+    {
+        //Play sound from audio manager
+        SoundManager.PlaySFX("undo");
+
+        gameObject.SetActive(false);
+        
+    }
+
+    private void OnEnable()
+    {
+        // find player manager in the databases object
+        m_PlayerManager = GameObject.Find("Databases").GetComponent<Databases>().playerManager;
+        
+        inputBox.isSelected = true;
+    }
+
+    private void OnDisable()
+    {
+        inputBox.value = string.Empty;
+        inputBox.value = string.Empty;
+        notification.alpha = 0;
+    }
+    #endregion
+}

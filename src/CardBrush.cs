@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CardBrush : MonoBehaviour
+{
+	public GameObject cardGroupPrefab;
+
+	public GameObject cardPrefab;
+}
