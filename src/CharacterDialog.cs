@@ -24,7 +24,7 @@ public class CharacterDialog : MonoBehaviour
         cDialog.StartCoroutine(cDialog.delayShowCharacterDialog(delay, text, _onCloseDialog));
     }
 
-    public static void Show(string text, System.Action _onCloseDialog)
+    public static void Show(string text, System.Action _onCloseDialog = null)
     {
         if (cDialog)
         {

@@ -44,7 +44,7 @@ public class OKCancelDialog : MonoBehaviour
 		SoundManager.PlaySFX ("whooshIn");
 	}
 	
-	public void Show(string message,string okText, string cancelText,Action yesCB, Action cancelCB)
+	public void Show(string message,string okText, string cancelText,Action yesCB, Action cancelCB = null)
 	{
 		messageText.text = message;
 		if (okButtonLabel != null)
