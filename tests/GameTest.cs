@@ -1,0 +1,39 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts a fresh engine with its own persistentDataPath, as a new run of the host does.
+public abstract class GameTest : IDisposable {
+	protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "santa-tests", Guid.NewGuid().ToString("N"));
+
+	protected GameTest() {
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
+		Restart(null);
+	}
+
+	// a new run of the host on the same saved data
+	protected void Restart(string scene) {
+		Engine.Reset();
+		Scenes.RegisterAll();
+		if (scene != null) Engine.LoadScene(scene);
+	}
+
+	protected string Run(params string[] commands) {
+		string output = "";
+		foreach (string command in commands) output += HostLoop.Run(command);
+		return output;
+	}
+
+	protected string Show(string path = null) {
+		return Engine.Render(path) ?? "";
+	}
+
+	public void Dispose() {
+		Engine.Reset();
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
+		if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
+	}
+}
