@@ -26,6 +26,11 @@ public class GARNORENResolutionHandler : MonoBehaviour
         wasFullscreen = Screen.fullScreen;
     }
 
+    private void Update()
+    {
+        CheckResolutionUpdate();
+    }
+
     public static void CheckResolutionUpdate()
     {
         if (Screen.fullScreen != wasFullscreen)

@@ -95,7 +95,7 @@ namespace CyroTix
 
 			bool showAdvent = false;
 			PlayerData playerData = databases.playerManager.CurrentUser;
-			if (playerData.GetCurrentLevel () / 8 < playerData.GetAdventLevel ()) {
+			if ((playerData.GetCurrentLevel () - 1) / 8 < playerData.GetAdventLevel ()) {
 				showAdvent = true;
 			}
 			else if(playerData.GetHighestLevel() % 8 > 4 && playerData.GetCurrentLevel () % 8 < 5) {

@@ -1,0 +1,100 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// J1-J4: start-up, profiles, settings and exit, played from the host's Boot and TitleScreen scenes.
+public class TitleJobTests : GameTest {
+	PlayerManager Players { get { return Databases.instance.playerManager; } }
+
+	void FirstUser(string name) {
+		Run("wait 1", "type FirstUser/Name " + name, "click FirstUser/OK", "wait 1", "click PlayStyle/Relaxed", "wait 2");
+	}
+
+	[Fact]
+	public void J1_StartUpAppliesSavedSettingsThenSplashLeadsToTitle() {
+		Restart("Boot");
+		Run("frames 1");
+		Databases.instance.Settings.Settings.MusicVolume = 0.4f;
+		Databases.instance.Settings.Settings.FullScreen = true;
+		Databases.instance.Settings.Save(false);
+
+		Restart("Boot");
+		Run("frames 2");
+		Assert.Equal(0.4f, SoundManager.musicVolume);
+		Assert.True(Screen.fullScreen);
+		Assert.Contains("Splash/Logo", Show("Splash"));
+		Run("wait 2", "click Splash", "wait 3");
+		Assert.NotNull(GameObject.Find("TitleScreen/Menu/Play"));
+		Assert.NotNull(GameObject.Find("Databases"));
+	}
+
+	[Fact]
+	public void J2_ProfilesRefuseEmptyAndTakenNamesAndAreKeptAcrossRuns() {
+		Restart("TitleScreen");
+		Run("wait 1", "click FirstUser/OK", "wait 1");
+		Assert.Equal(0, Players.GetUserCount());
+
+		FirstUser("Alice");
+		Assert.Contains("Welcome Alice", Show("TitleScreen/NameBar"));
+
+		Run("click NameBar/Change", "wait 1", "click EditUser/Add", "wait 1", "type NewUser/Name Alice", "click NewUser/OK", "wait 1");
+		Assert.Contains("Username already exists", Show("EditUser/NewUser"));
+		Run("type NewUser/Name Bob", "click NewUser/OK", "wait 1");
+		Assert.Equal("Bob", Players.CurrentUser.Name);
+
+		Run("click NameBar/Change", "wait 1", "click EditUser/List/Alice", "wait 1", "click EditUser/Delete", "wait 1", "click DeleteDialog/OK", "wait 1");
+		Assert.False(Players.UserExists("Alice"));
+
+		Restart("TitleScreen");
+		Run("wait 3");
+		Assert.Equal(new[] { "Bob" }, Players.GetUserNames());
+		Assert.Contains("Welcome Bob", Show("TitleScreen/NameBar"));
+	}
+
+	[Fact]
+	public void J2_DoneNeedsOneUser() {
+		Restart("TitleScreen");
+		FirstUser("Alice");
+		Run("click NameBar/Change", "wait 1", "click EditUser/Delete", "wait 1", "click DeleteDialog/OK", "wait 1", "click EditUser/Done", "wait 1");
+		Assert.Equal(0, Players.GetUserCount());
+		Assert.Contains("You must have at least one user.", Show("TitleScreen"));
+	}
+
+	[Fact]
+	public void J3_SettingsAreAppliedAndSaved() {
+		Restart("TitleScreen");
+		FirstUser("Alice");
+		Run("click Menu/Options", "wait 1", "set Settings/Music 0.3", "set Settings/Sound 0.6", "set Settings/Cursor on", "click Settings/OK", "wait 1");
+		Assert.Equal(0.3f, SoundManager.musicVolume);
+		Assert.Contains("cursor CustomCursor", Show());
+
+		Restart("TitleScreen");
+		Run("wait 1");
+		SettingsDatabase.SettingsData saved = Databases.instance.Settings.Settings;
+		Assert.Equal(0.6f, saved.SoundVolume);
+		Assert.True(saved.CustomCursor);
+	}
+
+	[Fact]
+	public void J3_CardBacksNeedTheSnowFamily() {
+		Restart("TitleScreen");
+		FirstUser("Alice");
+		Run("click Menu/Options", "wait 1", "click Settings/Cards", "wait 1");
+		Assert.StartsWith("error", Run("click ChangeCards/Back1"));
+
+		Players.CurrentUser.buildings.Add("snowFamily1");
+		Run("click Settings/Cards", "wait 1", "click ChangeCards/Back1", "click ChangeCards/OK", "wait 1");
+		Assert.Equal(1, Players.CurrentUser.CardBack);
+	}
+
+	[Fact]
+	public void J4_ExitAsksThenQuits() {
+		Restart("TitleScreen");
+		FirstUser("Alice");
+		Run("click Menu/Exit", "wait 1", "click ExitDialog/No", "wait 1");
+		Assert.False(Engine.QuitRequested);
+		Run("click Menu/Exit", "wait 1", "click ExitDialog/Yes", "wait 3");
+		Assert.Contains("Seasons Greatings!", Show("TitleScreen/Curtains"));
+		Assert.True(Engine.QuitRequested);
+	}
+}
