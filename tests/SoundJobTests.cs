@@ -1,0 +1,31 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// J16: effects with cooldowns and pitch variation, music volumes, pause when the application pauses.
+public class SoundJobTests : GameTest {
+	int Played(string effect) {
+		return SoundManager.effectsPlayed.Count(e => e.clip == effect);
+	}
+
+	[Fact]
+	public void J16_EffectsWaitOutTheirCooldownAndPauseFollowsTheApplication() {
+		Restart("Boot");
+		Run("wait 3");
+		Assert.Equal(1f, Time.timeScale);
+		GARNORENAudio.FX.PlayWithCooldown("bell", 0.5f);
+		GARNORENAudio.FX.PlayWithCooldown("bell", 0.5f);
+		Assert.Equal(1, Played("bell"));
+		Run("wait 0.6");
+		GARNORENAudio.FX.PlayWithCooldownAndPitchVar("bell", 0.5f, 0.4f);
+		Assert.Equal(2, Played("bell"));
+		float pitch = SoundManager.effectsPlayed.Last().pitch;
+		Assert.InRange(pitch, 0.8f, 1.2f);
+
+		GameObject audio = GameObject.Find("GARNORENAudio");
+		audio.SendMessage("OnApplicationPause", true);
+		Assert.True(SoundManager.paused);
+		audio.SendMessage("OnApplicationPause", false);
+		Assert.False(SoundManager.paused);
+	}
+}
