@@ -1,0 +1,270 @@
+// The player's rules: powerup unlocks and charges, level stats, stars, events once, profiles and settings kept across runs,
+// building purchases and the EventManager's handlers. HudPowerups and the character dialog live in the Game scene.
+using System.Collections.Generic;
+using System.Linq;
+using CyroTix;
+using UnityEngine;
+using Xunit;
+
+public class RulesPlayerTests : GameTest {
+	PlayerManager players;
+
+	PlayerData GameUser(int level, params string[] buildings) {
+		Restart("Game");
+		players = Databases.instance.playerManager;
+		players.AddNewUser("Tester");
+		players.CurrentUser.SetCurrentLevel(level);
+		players.CurrentUser.buildings.AddRange(buildings);
+		return players.CurrentUser;
+	}
+
+	// a new run of the host on the saved data, up to the Databases object
+	Databases Rerun() {
+		Restart(null);
+		Scenes.EnsureDatabases();
+		return Databases.instance;
+	}
+
+	string Said() {
+		return GameObject.Find("Game/Character/Message/Text").GetComponent<UILabel>().text;
+	}
+
+	[Fact]
+	public void PowerupsUnlockAtTheHighestPurchasedBuildingLevel() {
+		PlayerData user = GameUser(1, "elfHouses1", "elfHouses2", "bakery3", "santaHouse1", "sweetShop4", "reindeerBarn2", "snowFamily1", "paths3");
+		Assert.Equal(2, HudPowerups.JokerUnlockLevel());
+		Assert.Equal(3, HudPowerups.ClearTopCardsUnlockLevel());
+		Assert.Equal(1, HudPowerups.TurnToFaceUnlockLevel());
+		Assert.Equal(4, HudPowerups.IncreasedGoldUnlockLevel());
+		Assert.Equal(2, HudPowerups.ReducedRunUnlockLevel());
+		Assert.Equal(1, HudPowerups.CardBackgroundUnlockLevel());
+		Assert.False(HudPowerups.GetPeekCard());
+		user.buildings.Add("paths4");
+		Assert.True(HudPowerups.GetPeekCard());
+	}
+
+	[Fact]
+	public void PowerupChargesResetFromUnlocksAreUsedStoredAndReloaded() {
+		PlayerData user = GameUser(1, "mainTree1", "mainTree2", "elfHouses1", "bakery1", "workshop2");
+		HudPowerups.ResetHudPowerups();
+		Assert.Equal(2, HudPowerups.GetUndoRemaining());
+		Assert.Equal(1, HudPowerups.GetJokerRemaining());
+		Assert.Equal(1, HudPowerups.GetClearTopCardsRemaining());
+		Assert.Equal(0, HudPowerups.GetTurnToFaceRemaining());
+		Assert.Equal(2, user.GetHUDPowers()[(int)PlayerData.HUDBonusLevels.keUndo].bonusLevel);
+		// workshop2: four collectable cards of different values, in order
+		IList<CardData.Cards> cards = HudPowerups.GetCollectedCards();
+		List<int> values = cards.Select(CardData.CardNo).ToList();
+		Assert.Equal(4, values.Distinct().Count());
+		Assert.Equal(values.OrderBy(v => v), values);
+		Assert.Equal(cards, user.cards);
+
+		// using a power changes only the level's charges until they are stored
+		HudPowerups.ConsumePowerupUndo();
+		HudPowerups.ConsumeCollectableCard(cards[0]);
+		Assert.Equal(1, HudPowerups.GetUndoRemaining());
+		Assert.Equal(2, user.GetHUDPowers()[(int)PlayerData.HUDBonusLevels.keUndo].chargeLevel);
+		HudPowerups.StoreHUDPowerups();
+		Assert.Equal(1, user.GetHUDPowers()[(int)PlayerData.HUDBonusLevels.keUndo].chargeLevel);
+		Assert.Equal(3, user.cards.Count);
+
+		HudPowerups.ConsumePowerupUndo();
+		HudPowerups.ConsumePowerupJoker();
+		HudPowerups.ReloadHUDPowerups();
+		Assert.Equal(1, HudPowerups.GetUndoRemaining());
+		Assert.Equal(1, HudPowerups.GetJokerRemaining());
+		Assert.Equal(3, HudPowerups.GetCollectedCards().Count);
+	}
+
+	[Fact]
+	public void LevelStatsFillTheDeckSlotBankGoldAndAdvance() {
+		PlayerData user = new PlayerData();
+		user.SetCurrentLevel(5);
+		user.SetLevelStats(7, 20, 0, 140);
+		user.SetLevelStats(3, 10, 4, 6);
+		Assert.Equal(7, user.GetCurrentLevel());
+		Assert.Equal(30, user.GetCoins());
+		Assert.Equal(30, user.GetDeckCoins());
+		Assert.Equal(new PlayerData.LevelStats { set = true, gold = 20, score = 140, longestRun = 7, cardsRemaining = 0 }, user.DeckScores[0]);
+		Assert.Equal(new PlayerData.LevelStats { set = true, gold = 10, score = 6, longestRun = 3, cardsRemaining = 4 }, user.DeckScores[1]);
+		Assert.False(user.DeckScores[2].set);
+
+		// restarting the deck: the highest level and the coins stay, the deck's scores go
+		user.SetCurrentLevel(5);
+		user.ClearLevelStats();
+		Assert.Equal(7, user.GetHighestLevel());
+		Assert.Equal(30, user.GetCoins());
+		Assert.Equal(0, user.GetDeckCoins());
+		Assert.DoesNotContain(user.DeckScores, s => s.set);
+	}
+
+	[Fact]
+	public void StarsKeepTheBestPerPartAndADayNeedsBothParts() {
+		PlayerData user = new PlayerData();
+		user.SaveLevelStars(0, 1, 4);
+		user.SaveLevelStars(0, 1, 3);
+		Assert.Equal(4, user.GetCompletedSetNumber(0, 1));
+		Assert.True(user.IsFullyCompletedSet(0, 1));
+		Assert.False(user.IsFullyCompletedSet(0, 2));
+		Assert.False(user.IsFullyCompletedDay(0));
+		user.SaveLevelStars(0, 2, 3);
+		Assert.True(user.IsFullyCompletedDay(0));
+		Assert.False(user.IsFullyCompletedSet(1, 1));
+		user.SaveLevelStars(1, 1, 2);
+		Assert.False(user.IsFullyCompletedSet(1, 1));
+	}
+
+	[Fact]
+	public void ProfilesAreAddedSwitchedDeletedAndKeptAcrossRuns() {
+		players = Rerun().playerManager;
+		Assert.Null(players.CurrentUser);
+		players.AddNewUser("Anna");
+		players.AddNewUser("Ben");
+		players.AddNewUser("Cleo");
+		Assert.Equal("Cleo", players.CurrentUser.Name);
+		players.SwitchToUser("Ben");
+		Assert.True(players.DeleteUser("Ben"));
+		Assert.False(players.DeleteUser("Ben"));
+		Assert.False(players.UserExists("Ben"));
+		Assert.Equal("Anna", players.CurrentUser.Name);
+		Assert.True(players.CurrentUser.EventOnce("ShowHalfway"));
+		Assert.False(players.CurrentUser.EventOnce("ShowHalfway"));
+		players.CurrentUser.SetLevelStats(5, 12, 0, 60);
+		players.CurrentUser.SaveLevelStars(0, 1, 3);
+		players.Save(false);
+
+		players = Rerun().playerManager;
+		Assert.Equal(new[] { "Anna", "Cleo" }, players.GetUserNames());
+		PlayerData anna = players.CurrentUser;
+		Assert.Equal("Anna", anna.Name);
+		Assert.Equal(2, anna.GetCurrentLevel());
+		Assert.Equal(12, anna.GetCoins());
+		Assert.True(anna.DeckScores[0].set);
+		Assert.True(anna.IsFullyCompletedSet(0, 1));
+		Assert.False(anna.EventOnce("ShowHalfway"));
+		Assert.True(players.Users.Find(u => u.Name == "Cleo").EventOnce("ShowHalfway"));
+	}
+
+	[Fact]
+	public void SettingsAreSavedAndReloaded() {
+		SettingsDatabase settings = Rerun().Settings;
+		Assert.Equal(1f, settings.Settings.MusicVolume);
+		Assert.Equal(1f, settings.Settings.SoundVolume);
+		settings.Settings.MusicVolume = 0.25f;
+		settings.Settings.SoundVolume = 0.5f;
+		settings.Settings.FullScreen = true;
+		settings.Settings.CustomCursor = true;
+		settings.Save(false);
+
+		SettingsDatabase.SettingsData loaded = Rerun().Settings.Settings;
+		Assert.Equal(0.25f, loaded.MusicVolume);
+		Assert.Equal(0.5f, loaded.SoundVolume);
+		Assert.True(loaded.FullScreen && loaded.CustomCursor);
+	}
+
+	[Fact]
+	public void BuildingsNeedCoinsAndRequirementsAndAPurchasePaysRecordsAndTellsTheEventManager() {
+		PlayerData user = GameUser(1);
+		user.coins = 100;
+		NewBuildings buildings = Databases.instance.buildingsDatabase;
+		buildingData tree = buildings.GetBuilding("mainTree1"), snow = buildings.GetBuilding("snowFamily1"), sweets = buildings.GetBuilding("sweetShop1");
+
+		Assert.True(buildings.CanAfford(snow));
+		Assert.False(buildings.HasDependencies(snow));
+		Assert.False(buildings.PurchaseBuilding(snow));
+		Assert.True(buildings.PurchaseBuilding(tree));
+		Assert.Equal(60, user.GetCoins());
+		Assert.True(buildings.IsPurchased(tree));
+		Assert.StartsWith("Well done!", Said());
+		Assert.Contains("mainTree1", PlayerManager.Load().CurrentUser.buildings);
+		Assert.False(buildings.PurchaseBuilding(tree));
+
+		Assert.True(buildings.HasDependencies(sweets));
+		Assert.False(buildings.CanAfford(sweets));
+		Assert.False(buildings.CanPurchase(sweets));
+		Assert.False(buildings.PurchaseBuilding(sweets));
+		Assert.True(buildings.PurchaseBuilding(snow));
+		Assert.Equal(0, user.GetCoins());
+		Assert.StartsWith("Awesome", Said());
+		Assert.Equal(new[] { "mainTree1", "snowFamily1" }, user.buildings);
+
+		List<buildingData> unlocked = buildings.GetUnlocked();
+		Assert.Equal(38, unlocked.Count);
+		Assert.DoesNotContain(tree, unlocked);
+		Assert.Contains(sweets, unlocked);
+	}
+
+	[Fact]
+	public void BuildingPurchasedShowsOnlyThatBuildingsMessage() {
+		GameUser(1);
+		NewBuildings buildings = Databases.instance.buildingsDatabase;
+		EventManager.OnBuildingPurchased(buildings.GetBuilding("paths4"));
+		Assert.Contains("peek your next card", Said());
+		GameObject.Find("Game/Character/Message/Text").GetComponent<UILabel>().text = "";
+		EventManager.OnBuildingPurchased(buildings.GetBuilding("workshop1"));
+		Assert.Equal("", Said());
+	}
+
+	// level 5 needs the tree; every dispatch but OnBuildingPurchased saves the profiles
+	[Fact]
+	public void TryToStartLevelNeedsTheTreeAtLevel5() {
+		PlayerData user = GameUser(5);
+		GameController game = GameObject.Find("Game").GetComponent<GameController>();
+		int started = 0;
+		EventManager.OnTryToStartLevel(() => started++, game);
+		Assert.Equal(0, started);
+		Assert.StartsWith("We should buy the Christmas Tree", Said());
+		user.buildings.Add("mainTree1");
+		EventManager.OnTryToStartLevel(() => started++, game);
+		Assert.Equal(1, started);
+		Assert.Contains("mainTree1", PlayerManager.Load().CurrentUser.buildings);
+		user.SetCurrentLevel(6);
+		user.buildings.Clear();
+		EventManager.OnTryToStartLevel(() => started++, game);
+		Assert.Equal(2, started);
+		// OnLevelComplete has no handlers: it only saves
+		user.coins = 77;
+		EventManager.OnLevelComplete(null, GameObject.Find("Game/Level").GetComponent<SolitaireLevelController>());
+		Assert.Equal(77, PlayerManager.Load().CurrentUser.coins);
+	}
+
+	// the help at levels 3, 6 and 13 starts the level when closed; other levels start at once
+	[Theory]
+	[InlineData(3, "ice")]
+	[InlineData(6, "holly")]
+	[InlineData(13, "spades")]
+	[InlineData(4, null)]
+	public void LevelReadyToStartShowsHelpFirst(int level, string help) {
+		GameUser(level);
+		SolitaireLevelController controller = GameObject.Find("Game/Level").GetComponent<SolitaireLevelController>();
+		bool started = false;
+		EventManager.OnLevelReadyToStart(() => started = true, controller);
+		Assert.Equal(help == null, started);
+		if (help == null) return;
+		Assert.Contains(help, Said());
+		Run("click Game/Character/Message/OK", "wait 1");
+		Assert.True(started);
+	}
+
+	// the first visit shows the intro once; level 5 without the tree asks for it first; level 9 tells of the card pictures once
+	[Fact]
+	public void MetaEnterShowsEachMessageWhenItsTimeComes() {
+		PlayerData user = GameUser(5);
+		GameController game = GameObject.Find("Game").GetComponent<GameController>();
+		Run("wait 3");
+		Assert.Contains("Christmas Tree!", Said());
+		user.buildings.Add("mainTree1");
+		EventManager.OnMetaEnter(null, game);
+		Run("wait 3");
+		Assert.StartsWith("Welcome to Lapland", Said());
+		user.SetCurrentLevel(9);
+		EventManager.OnMetaEnter(null, game);
+		Run("wait 3");
+		Assert.Contains("new pictures for your cards", Said());
+		GameObject.Find("Game/Character/Message/Text").GetComponent<UILabel>().text = "";
+		EventManager.OnMetaEnter(null, game);
+		Run("wait 3");
+		Assert.Equal("", Said());
+		Assert.Single(user.events, "ShowUnlockCards");
+	}
+}

@@ -1,0 +1,74 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using CyroTix;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+// J13-J15: the designers' tools, run from the host's AIRun, SeedsGenerator and LayoutTools scenes.
+public class ToolJobTests : GameTest {
+	[Fact]
+	public void J13_AIRunPlaysEveryLevelAHundredTimesAndWritesItsStats() {
+		Restart("AIRun");
+		Run("frames 600");
+		JObject log = JObject.Parse(File.ReadAllText(Path.Combine(dataPath, "AIRunLevelData.txt")));
+		Assert.Equal(new[] { "Default", "Holly", "IcePadlock", "KeysSnow", "Tutorial" }, log.Properties().Select(p => p.Name).OrderBy(n => n));
+		foreach (JProperty level in log.Properties()) {
+			Assert.Equal(100, (int)level.Value["Averadge_Over"] + (int)level.Value["Failures"]);
+			Assert.True((int)level.Value["Cards_Min"] <= (int)level.Value["Cards_Max"]);
+		}
+	}
+
+	[Fact]
+	public void J14_SeedsGeneratorWritesSeedsAndTheGameDealsFromTheShippedOnes() {
+		File.WriteAllText("config.json", "{ \"min\": 0, \"max\": 2, \"bmin\": 0.7, \"bmax\": 1.15, \"bmod\": 0.3, \"seeds\": 3, \"useMissingSeedsFile\": false, \"earlyExitTrashold\": 200 }");
+		try {
+			Restart("SeedsGenerator");
+			Run("frames 600");
+		} finally {
+			File.Delete("config.json");
+		}
+		string written = Path.Combine(dataPath, "Seed_Tutorial(Clone).json");
+		Assert.Equal(3, JArray.Parse(File.ReadAllText(written)).Count);
+		Assert.False(File.Exists(Path.Combine(dataPath, "Seed_Holly(Clone).json")));
+
+		// the game deals a level from one of its shipped seeds
+		int[] shipped = JArray.Parse(Resources.Load<TextAsset>("Seeds/Seed_Tutorial(Clone)").text).Select(s => (int)s).ToArray();
+		SolitaireLevel prefab = Resources.Load<GameObject>("Prefabs/Levels/Tutorial").GetComponent<SolitaireLevel>();
+		SolitaireLevel dealt = (SolitaireLevel)Object.Instantiate(prefab);
+		dealt.PrepareLevel(Vector3.zero, null, null, new GameCardRun(), null, null, null, null, null, false);
+		CardData.Cards[] deck = Deck(dealt);
+		Assert.Contains(shipped, seed => {
+			SolitaireLevel level = (SolitaireLevel)Object.Instantiate(prefab);
+			level.PrepareLevel(Vector3.zero, null, null, new GameCardRun(), null, null, null, null, null, false, seed);
+			return Deck(level).SequenceEqual(deck);
+		});
+	}
+
+	static CardData.Cards[] Deck(SolitaireLevel level) {
+		return level.cData.m_CardSet.Cards.Select(c => c.keCardID).ToArray();
+	}
+
+	[Fact]
+	public void J15_LayoutToolsPlaceCardsAndCardTestFindsTheCollision() {
+		Restart("LayoutTools");
+		Run("frames 1");
+		foreach (string tool in new[] { "FanSpawner", "OvalSpawner", "PyramidSpawner", "SineSpawner", "StackSpawner", "StaggeredSpawner", "WaterfallSpawner" })
+			Assert.Equal("", Run("menu " + tool + " CreateCards"));
+		Run("frames 1");
+		// each tool placed its own group of cards
+		string[] groups = Regex.Split(Show(), "^CardGroup\\(Clone\\)$", RegexOptions.Multiline).Skip(1).ToArray();
+		Assert.Equal(7, groups.Length);
+		Assert.All(groups, g => Assert.Matches("/Card \\d+\n", g));
+		StringWriter log = new StringWriter();
+		TextWriter stderr = System.Console.Error;
+		System.Console.SetError(log);
+		try {
+			Run("menu CardTest TestCollide");
+		} finally {
+			System.Console.SetError(stderr);
+		}
+		Assert.Contains("They Collide", log.ToString());
+	}
+}
