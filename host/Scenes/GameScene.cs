@@ -279,8 +279,8 @@ public static partial class Scenes {
 			Button("OK", cards.transform, cards.OnOK, 0, -200);
 			Set(menu, "changeCards", cards);
 
+			Add<IngameMenuDialog>(s);
 			if (inVillage) {
-				Add<IngameMenuDialog>(s);
 				Add<IngameMenuDialog>(cards.gameObject);
 				Button("Cards", s.transform, menu.OnShowChangeCardsMeta);
 				Button("OK", s.transform, menu.OnOKMeta);

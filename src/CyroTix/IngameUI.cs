@@ -117,13 +117,15 @@ namespace CyroTix
 			OnQuitLevel(level);
 		}
 
+		// the level is paused (timeScale 0): the dialog's own tween runs in real time
 		public void ShowSettingsMenu() {
 			NGUITools.FindInParents<ScreenFader>(settingsMenu.gameObject).DoFade(true);
-			settingsMenu.DoShow();
+			settingsMenu.DoShowMeta();
 		}
 
 		public void HideSettingsMenu() {
-			settingsMenu.DoHide();
+			settingsMenu.OnOKMeta();
+			NGUITools.FindInParents<ScreenFader>(settingsMenu.gameObject).DoFade(false);
 		}
 
 		public void ShowIngameMenu() {
