@@ -40,23 +40,6 @@ public static partial class Scenes {
 			shopItemPrefab.myGlow = Add<UISprite>(Obj("Glow", item.transform));
 		}
 
-		static GameObject Node(string name, Transform parent, float x = 0, float y = 0) {
-			GameObject go = Obj(name, parent);
-			go.transform.localPosition = new Vector3(x, y, 0);
-			return go;
-		}
-
-		static UILabel Label(string name, Transform parent, float x = 0, float y = 0) {
-			return Add<UILabel>(Node(name, parent, x, y));
-		}
-
-		static UISprite Sprite(string name, Transform parent, string sprite, float alpha = 1, float x = 0, float y = 0) {
-			UISprite s = Add<UISprite>(Node(name, parent, x, y));
-			s.spriteName = sprite;
-			s.alpha = alpha;
-			return s;
-		}
-
 		static tk2dSprite Card(string name, Transform parent, float alpha = 1) {
 			tk2dSprite s = Add<tk2dSprite>(Obj(name, parent));
 			s.color = new Color(1, 1, 1, alpha);
@@ -67,16 +50,6 @@ public static partial class Scenes {
 			GameObject go = Obj(name, parent);
 			Add<UILabel>(go).alpha = alpha;
 			return Add<Localize>(go);
-		}
-
-		// a button shows its name
-		static GameObject Button(string name, Transform parent, Action onClick, float x = 0, float y = 0) {
-			UILabel label = Label(name, parent, x, y);
-			label.text = name;
-			GameObject go = label.gameObject;
-			Add<BoxCollider>(go);
-			UIEventListener.Get(go).onClick += g => onClick();
-			return go;
 		}
 
 		static ParticleSystem Particles(string name, Transform parent, bool loop) {
@@ -243,50 +216,18 @@ public static partial class Scenes {
 
 		// the settings dialog: in the village it slides in as a dialog (the *Meta methods), in the level from the side
 		static SettingsMenu BuildSettings(Transform parent, bool inVillage) {
-			GameObject s = Node("Settings", parent, inVillage ? 0 : 1500, inVillage ? 800 : 0);
-			SettingsMenu menu = Add<SettingsMenu>(s);
-			UISlider music = Add<UISlider>(Obj("Music", s.transform));
-			music.onChange.Add(menu.MusicChanged);
-			UISlider sound = Add<UISlider>(Obj("Sound", s.transform));
-			sound.onChange.Add(menu.SoundChanged);
-			UIToggle cursor = Add<UIToggle>(Obj("Cursor", s.transform));
-			cursor.onChange.Add(menu.OnToggleCustomCursor);
-			UIToggle full = Add<UIToggle>(Obj("FullScreen", s.transform));
-			full.onChange.Add(menu.OnToggleFullScreen);
-			Set(menu, "musicSlider", music);
-			Set(menu, "soundSlider", sound);
-			Set(menu, "showCursor", cursor);
-			Set(menu, "fullScreen", full);
-			Set(menu, "CustomCursor", new Texture2D { name = "CustomCursor" });
-
-			Credits credits = Add<Credits>(Node("Credits", parent, 0, -800));
-			Set(credits, "list", Obj("List", credits.transform));
-			Button("Back", credits.transform, credits.doHide);
-			Set(menu, "credits", credits);
-			Button("Credits", s.transform, menu.ShowCredits);
-
-			ChangeCards cards = Add<ChangeCards>(Node("ChangeCards", parent, inVillage ? 0 : 1500, inVillage ? 800 : 0));
-			CardBackToggle[] toggles = new CardBackToggle[4];
-			for (int i = 0; i < toggles.Length; i++) {
-				GameObject back = Node("Back" + i, cards.transform, -300 + 200 * i, 0);
-				toggles[i] = Add<CardBackToggle>(back);
-				toggles[i].collider = Add<BoxCollider>(back);
-				toggles[i].texture = Add<UITexture>(back);
-			}
-			Set(cards, "toggles", toggles);
+			ChangeCards cards;
+			SettingsMenu menu = Settings(parent, inVillage ? 0 : 1500, inVillage ? 800 : 0, out cards);
 			Set(cards, "levelController", lc);
 			Set(cards, "deckManager", deck);
-			Button("OK", cards.transform, cards.OnOK, 0, -200);
-			Set(menu, "changeCards", cards);
-
-			Add<IngameMenuDialog>(s);
+			Add<IngameMenuDialog>(menu.gameObject);
 			if (inVillage) {
 				Add<IngameMenuDialog>(cards.gameObject);
-				Button("Cards", s.transform, menu.OnShowChangeCardsMeta);
-				Button("OK", s.transform, menu.OnOKMeta);
+				Button("Cards", menu.transform, menu.OnShowChangeCardsMeta, 150, -150);
+				Button("OK", menu.transform, menu.OnOKMeta, 0, -250);
 			} else {
-				Button("Cards", s.transform, menu.OnChangeCards);
-				Button("OK", s.transform, lc.OnHideSettingsMenu);
+				Button("Cards", menu.transform, menu.OnChangeCards, 150, -150);
+				Button("OK", menu.transform, lc.OnHideSettingsMenu, 0, -250);
 			}
 			return menu;
 		}

@@ -38,33 +38,6 @@ public static partial class Scenes {
 			}
 		}
 
-		static GameObject Node(string name, Transform parent, float x = 0, float y = 0) {
-			GameObject go = Obj(name, parent);
-			go.transform.localPosition = new Vector3(x, y, 0);
-			return go;
-		}
-
-		static UILabel Label(string name, Transform parent, string text, float x = 0, float y = 0) {
-			UILabel l = Add<UILabel>(Node(name, parent, x, y));
-			l.text = text;
-			return l;
-		}
-
-		static UISprite Sprite(string name, Transform parent, string sprite, float alpha = 1) {
-			UISprite s = Add<UISprite>(Obj(name, parent));
-			s.spriteName = sprite;
-			s.alpha = alpha;
-			return s;
-		}
-
-		static GameObject Button(string name, Transform parent, Action onClick, float x = 0, float y = 0) {
-			GameObject go = Label(name, parent, name, x, y).gameObject;
-			Add<BoxCollider>(go);
-			if (onClick != null)
-				Add<UIButton>(go).onClick.Add(onClick);
-			return go;
-		}
-
 		static UIInput NameInput(string name, Transform parent, float y) {
 			GameObject go = Label(name, parent, "", 0, y).gameObject;
 			TweenColor flash = Add<TweenColor>(go);
@@ -224,48 +197,13 @@ public static partial class Scenes {
 
 		// the settings dialog (from the right) with the credits (from below) and the card backs (from the right)
 		static void Settings(Transform root, GameObject options) {
-			GameObject s = Node("Settings", root, 1500, 0);
-			SettingsMenu menu = Add<SettingsMenu>(s);
+			ChangeCards cards;
+			SettingsMenu menu = Scenes.Settings(root, 1500, 0, out cards);
 			Set(Add<OptionsButton>(options), "ourSettings", menu);
-			UISlider music = Add<UISlider>(Obj("Music", s.transform));
-			music.onChange.Add(menu.MusicChanged);
-			UISlider sound = Add<UISlider>(Obj("Sound", s.transform));
-			sound.onChange.Add(menu.SoundChanged);
-			UIToggle cursor = Add<UIToggle>(Obj("Cursor", s.transform));
-			cursor.onChange.Add(menu.OnToggleCustomCursor);
-			UIToggle full = Add<UIToggle>(Obj("FullScreen", s.transform));
-			full.onChange.Add(menu.OnToggleFullScreen);
-			Set(menu, "musicSlider", music);
-			Set(menu, "soundSlider", sound);
-			Set(menu, "showCursor", cursor);
-			Set(menu, "fullScreen", full);
-			Set(menu, "CustomCursor", new Texture2D { name = "CustomCursor" });
-			Set(menu, "OKButton", Button("OK", s.transform, menu.OnOK, 0, -250));
-			Button("Credits", s.transform, menu.ShowCredits, -150, -150);
-			Button("Cards", s.transform, menu.OnChangeCards, 150, -150);
-
-			Credits credits = Add<Credits>(Node("Credits", root, 0, -800));
-			GameObject list = Obj("List", credits.transform);
-			string[] lines = { "Lapland Solitaire", "Published by GARNOREN", "Developed by CyroTix", "Thanks for playing!" };
-			for (int i = 0; i < lines.Length; i++)
-				Label("Line" + (i + 1), list.transform, lines[i], 0, -60 * i);
-			Set(credits, "list", list);
-			Button("Back", credits.transform, credits.doHide, 0, -300);
-			Set(menu, "credits", credits);
-
-			// the backs beyond the snowFamily building's level are dark and cannot be clicked
-			ChangeCards cards = Add<ChangeCards>(Node("ChangeCards", root, 1500, 0));
+			Set(menu, "OKButton", Button("OK", menu.transform, menu.OnOK, 0, -250));
+			Button("Cards", menu.transform, menu.OnChangeCards, 150, -150);
+			// ChangeCards asks HudPowerups how far the snowFamily building unlocks the backs
 			Add<HudPowerups>(cards.gameObject);
-			CardBackToggle[] toggles = new CardBackToggle[4];
-			for (int i = 0; i < toggles.Length; i++) {
-				GameObject back = Node("Back" + i, cards.transform, -300 + 200 * i, 0);
-				toggles[i] = Add<CardBackToggle>(back);
-				toggles[i].collider = Add<BoxCollider>(back);
-				toggles[i].texture = Add<UITexture>(back);
-			}
-			Set(cards, "toggles", toggles);
-			Button("OK", cards.transform, cards.OnOK, 0, -200);
-			Set(menu, "changeCards", cards);
 		}
 	}
 }

@@ -55,18 +55,13 @@ public class UIToggle : MonoBehaviour {
 	internal override string Describe() { return state ? "toggle on" : "toggle off"; }
 }
 
-// Tints its widget on hover and calls its click list on a click.
+// Tints its widget on hover.
 public class UIButton : MonoBehaviour {
 	public Color defaultColor = Color.white, hover = Color.white, pressed = Color.white;
-	public List<Action> onClick = new List<Action>();
 
 	void OnHover(bool isOver) {
 		UIWidget w = GetComponent<UIWidget>();
 		if (w != null) w.color = isOver ? hover : defaultColor;
-	}
-
-	void OnClick() {
-		foreach (Action a in onClick.ToArray()) a();
 	}
 }
 
