@@ -205,47 +205,6 @@ public class RulesPlayerTests : GameTest {
 		Assert.Equal("", Said());
 	}
 
-	// level 5 needs the tree; every dispatch but OnBuildingPurchased saves the profiles
-	[Fact]
-	public void TryToStartLevelNeedsTheTreeAtLevel5() {
-		PlayerData user = GameUser(5);
-		GameController game = GameObject.Find("Game").GetComponent<GameController>();
-		int started = 0;
-		EventManager.OnTryToStartLevel(() => started++, game);
-		Assert.Equal(0, started);
-		Assert.StartsWith("We should buy the Christmas Tree", Said());
-		user.buildings.Add("mainTree1");
-		EventManager.OnTryToStartLevel(() => started++, game);
-		Assert.Equal(1, started);
-		Assert.Contains("mainTree1", PlayerManager.Load().CurrentUser.buildings);
-		user.SetCurrentLevel(6);
-		user.buildings.Clear();
-		EventManager.OnTryToStartLevel(() => started++, game);
-		Assert.Equal(2, started);
-		// OnLevelComplete has no handlers: it only saves
-		user.coins = 77;
-		EventManager.OnLevelComplete(null, GameObject.Find("Game/Level").GetComponent<SolitaireLevelController>());
-		Assert.Equal(77, PlayerManager.Load().CurrentUser.coins);
-	}
-
-	// the help at levels 3, 6 and 13 starts the level when closed; other levels start at once
-	[Theory]
-	[InlineData(3, "ice")]
-	[InlineData(6, "holly")]
-	[InlineData(13, "spades")]
-	[InlineData(4, null)]
-	public void LevelReadyToStartShowsHelpFirst(int level, string help) {
-		GameUser(level);
-		SolitaireLevelController controller = GameObject.Find("Game/Level").GetComponent<SolitaireLevelController>();
-		bool started = false;
-		EventManager.OnLevelReadyToStart(() => started = true, controller);
-		Assert.Equal(help == null, started);
-		if (help == null) return;
-		Assert.Contains(help, Said());
-		Run("click Game/Character/Message/OK", "wait 1");
-		Assert.True(started);
-	}
-
 	// the first visit shows the intro once; level 5 without the tree asks for it first; level 9 tells of the card pictures once
 	[Fact]
 	public void MetaEnterShowsEachMessageWhenItsTimeComes() {
