@@ -16,30 +16,25 @@ namespace Holoville.HOTween.Core {
 
 namespace Holoville.HOTween {
 	public enum EaseType { Linear, EaseInSine, EaseOutSine, EaseInOutSine, EaseInQuad, EaseOutQuad, EaseOutExpo }
-	public enum LoopType { Restart, Yoyo }
-	public enum UpdateType { Update, TimeScaleIndependentUpdate }
+	public enum LoopType { Yoyo }
+	public enum UpdateType { TimeScaleIndependentUpdate }
 
-	public class TweenEvent {
-		public Tweener tween;
-		public object[] parms;
-	}
+	public class TweenEvent { }
 
 	public class TweenParms {
 		internal List<KeyValuePair<string, object>> props = new List<KeyValuePair<string, object>>();
 		internal EaseType ease = EaseType.EaseOutQuad;
 		internal float delay;
 		internal int loops = 1;
-		internal LoopType loopType;
 		internal bool unscaled;
 		internal TweenDelegate.TweenCallback onComplete;
 		internal TweenDelegate.TweenCallbackWParms onCompleteWParms;
-		internal object[] onCompleteParms;
 
 		public TweenParms Prop(string name, object endValue) { props.Add(new KeyValuePair<string, object>(name, endValue)); return this; }
 		public TweenParms Ease(EaseType e) { ease = e; return this; }
 		public TweenParms Delay(float seconds) { delay = seconds; return this; }
-		public TweenParms Loops(int n, LoopType type) { loops = n; loopType = type; return this; }
-		public TweenParms UpdateType(UpdateType type) { unscaled = type == Holoville.HOTween.UpdateType.TimeScaleIndependentUpdate; return this; }
+		public TweenParms Loops(int n, LoopType type) { loops = n; return this; }
+		public TweenParms UpdateType(UpdateType type) { unscaled = true; return this; }
 		public TweenParms OnComplete(TweenDelegate.TweenCallback f) { onComplete = f; return this; }
 	}
 
@@ -92,7 +87,7 @@ namespace Holoville.HOTween {
 			}
 			int k = Math.Max(0, (int)Math.Ceiling(n) - 1);
 			float e = Ease(n - k);
-			if (p.loopType == LoopType.Yoyo && k % 2 == 1) {
+			if (k % 2 == 1) {
 				e = Ease(1 - (n - k));
 			}
 			for (int i = 0; i < members.Length; i++) {
@@ -159,7 +154,7 @@ namespace Holoville.HOTween {
 				} else if (!tw.Step()) {
 					tweens.Remove(tw);
 					if (tw.p.onComplete != null) tw.p.onComplete();
-					if (tw.p.onCompleteWParms != null) tw.p.onCompleteWParms(new TweenEvent { tween = tw, parms = tw.p.onCompleteParms });
+					if (tw.p.onCompleteWParms != null) tw.p.onCompleteWParms(new TweenEvent());
 				}
 			}
 		}
@@ -174,9 +169,8 @@ namespace Holoville.HOTween {
 
 public static class HOTweenParmsExtensions {
 	// The OnComplete overload with TweenEvent parameters: an extension, so that `OnComplete(delegate { ... })` binds to the plain one.
-	public static TweenParms OnComplete(this TweenParms p, TweenDelegate.TweenCallbackWParms f, params object[] parms) {
+	public static TweenParms OnComplete(this TweenParms p, TweenDelegate.TweenCallbackWParms f) {
 		p.onCompleteWParms = f;
-		p.onCompleteParms = parms;
 		return p;
 	}
 }

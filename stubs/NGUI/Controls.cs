@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class UIInput : MonoBehaviour {
-	public UILabel label;
 	public bool isSelected;
-	public List<Action> onChange = new List<Action>();
 	string text = "";
 
 	public string value {
@@ -15,9 +13,8 @@ public class UIInput : MonoBehaviour {
 		set {
 			if (text == value) return;
 			text = value;
-			if (label == null) label = GetComponentInChildren<UILabel>();
+			UILabel label = GetComponentInChildren<UILabel>();
 			if (label != null) label.text = value;
-			foreach (Action a in onChange.ToArray()) a();
 		}
 	}
 }
@@ -130,10 +127,7 @@ public class UIEventListener : MonoBehaviour {
 }
 
 public class UICamera : MonoBehaviour {
-	public class MouseOrTouch {
-		public Vector2 pos;
-		public GameObject current;
-	}
+	public class MouseOrTouch { }
 
 	public static MouseOrTouch currentTouch;
 	public static GameObject hoveredObject;

@@ -2,8 +2,6 @@
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour {
-	public enum Style { Once, Loop, PingPong }
-	public Style style;
 	public float duration = 1f;
 	float factor;
 
@@ -11,13 +9,12 @@ public abstract class UITweener : MonoBehaviour {
 
 	void Update() {
 		factor += duration > 0 ? Time.unscaledDeltaTime / duration : 1;
-		if (style == Style.Once && factor >= 1) {
+		if (factor >= 1) {
 			OnUpdate(1);
 			enabled = false;
 			return;
 		}
-		float f = factor % 2;
-		OnUpdate(style == Style.PingPong && f > 1 ? 2 - f : f % 1);
+		OnUpdate(factor);
 	}
 
 	public void ResetToBeginning() {
@@ -27,7 +24,6 @@ public abstract class UITweener : MonoBehaviour {
 
 	protected static T Begin<T>(GameObject go, float duration) where T : UITweener {
 		T tw = go.AddMissingComponent<T>();
-		tw.style = Style.Once;
 		tw.duration = duration;
 		tw.factor = 0;
 		tw.enabled = true;
@@ -54,28 +50,30 @@ public class TweenColor : UITweener {
 	protected override void OnUpdate(float f) { GetComponent<UIWidget>().color = Color.Lerp(from, to, f); }
 }
 
-public class TweenScale : UITweener {
-	public Vector3 from = Vector3.one, to = Vector3.one;
+// TweenScale and TweenPosition: a Vector3 of the transform.
+public abstract class TweenVector3 : UITweener {
+	public Vector3 from, to;
 
-	protected override void OnUpdate(float f) { transform.localScale = from + (to - from) * f; }
+	protected abstract Vector3 value { get; set; }
 
-	public static TweenScale Begin(GameObject go, float duration, Vector3 scale) {
-		TweenScale tw = Begin<TweenScale>(go, duration);
-		tw.from = go.transform.localScale;
-		tw.to = scale;
+	protected override void OnUpdate(float f) { value = from + (to - from) * f; }
+
+	protected static T Begin<T>(GameObject go, float duration, Vector3 to) where T : TweenVector3 {
+		T tw = Begin<T>(go, duration);
+		tw.from = tw.value;
+		tw.to = to;
 		return tw;
 	}
 }
 
-public class TweenPosition : UITweener {
-	public Vector3 from, to;
+public class TweenScale : TweenVector3 {
+	protected override Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
 
-	protected override void OnUpdate(float f) { transform.localPosition = from + (to - from) * f; }
+	public static TweenScale Begin(GameObject go, float duration, Vector3 scale) { return Begin<TweenScale>(go, duration, scale); }
+}
 
-	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos) {
-		TweenPosition tw = Begin<TweenPosition>(go, duration);
-		tw.from = go.transform.localPosition;
-		tw.to = pos;
-		return tw;
-	}
+public class TweenPosition : TweenVector3 {
+	protected override Vector3 value { get { return transform.localPosition; } set { transform.localPosition = value; } }
+
+	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos) { return Begin<TweenPosition>(go, duration, pos); }
 }

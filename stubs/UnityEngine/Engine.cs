@@ -8,13 +8,12 @@ using System.Runtime.CompilerServices;
 using System.Text;
 
 namespace UnityEngine {
-	public class YieldInstruction { }
-	public sealed class WaitForSeconds : YieldInstruction {
+	public sealed class WaitForSeconds {
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class Coroutine : YieldInstruction {
+	public sealed class WaitForEndOfFrame { }
+	public sealed class Coroutine {
 		internal MonoBehaviour owner;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object wait;
@@ -84,7 +83,6 @@ namespace UnityEngine {
 				if (t != typeof(Engine)) t.GetMethod("Reset", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes)?.Invoke(null, null);
 			Input.mousePosition = Vector3.zero;
 			Cursor.texture = null;
-			PlayerPrefs.values.Clear();
 			Application.targetFrameRate = -1;
 		}
 
@@ -213,7 +211,7 @@ namespace UnityEngine {
 			routines.Remove(c);
 			foreach (Coroutine w in routines.ToArray()) if (w.wait == c) Step(w);
 		}
-		static void StopAll(MonoBehaviour m) { foreach (Coroutine c in routines.ToArray()) if (c.owner == m) Stop(c); }
+		internal static void StopAll(MonoBehaviour m) { foreach (Coroutine c in routines.ToArray()) if (c.owner == m) Stop(c); }
 
 		// Instantiate: clone the hierarchy, copy serialized fields, point references inside it at the clones
 		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation) {

@@ -79,7 +79,6 @@ namespace UnityEngine {
 			if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
 			bool any = false;
 			foreach (GameObject g in Engine.Tree(this)) if (g.Active) any |= Engine.Send(g, methodName, parameter);
@@ -106,10 +105,8 @@ namespace UnityEngine {
 		public Collider collider { get { return gameObject.collider; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(methodName, value, options); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { gameObject.BroadcastMessage(methodName, null, options); }
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.BroadcastMessage(methodName, parameter, options); }
@@ -132,7 +129,7 @@ namespace UnityEngine {
 		internal override void Wake() { Engine.Call(this, "Awake"); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.Run(this, routine); }
 		public Coroutine StartCoroutine(string methodName) { return Engine.Run(this, (IEnumerator)Engine.Method(GetType(), methodName).Invoke(this, null)); }
-		public void StopAllCoroutines() { foreach (Coroutine c in Engine.routines.ToArray()) if (c.owner == this) Engine.Stop(c); }
+		public void StopAllCoroutines() { Engine.StopAll(this); }
 	}
 
 	public class Transform : Component, IEnumerable {
@@ -143,7 +140,7 @@ namespace UnityEngine {
 		public Vector3 localPosition { get { return lp; } set { lp = value; } }
 		public Quaternion localRotation { get { return lr; } set { lr = value; } }
 		public Vector3 localScale { get { return ls; } set { ls = value; } }
-		public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return lr.eulerAngles; } }
 		public Vector3 lossyScale { get { return _parent == null ? ls : Vector3.Scale(_parent.lossyScale, ls); } }
 		public Vector3 position {
 			get { return _parent == null ? lp : _parent.TransformPoint(lp); }
@@ -153,7 +150,6 @@ namespace UnityEngine {
 			get { return _parent == null ? lr : _parent.rotation * lr; }
 			set { lr = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p) {
 			Vector3 s = lossyScale, v = Quaternion.Inverse(rotation) * (p - position);
@@ -161,18 +157,16 @@ namespace UnityEngine {
 		}
 		public void Rotate(float x, float y, float z) { lr = lr * Quaternion.Euler(x, y, z); }
 		public Transform parent { get { return _parent; } set { SetParent(value); } }
-		public void SetParent(Transform p, bool worldPositionStays = true) {
+		void SetParent(Transform p) {
 			Vector3 pos = position, scale = lossyScale;
 			Quaternion rot = rotation;
 			if (_parent != null) _parent.children.Remove(this);
 			_parent = p;
 			if (p != null) p.children.Add(this);
-			if (worldPositionStays) {
-				position = pos;
-				rotation = rot;
-				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
-				ls = new Vector3(scale.x / ps.x, scale.y / ps.y, scale.z / ps.z);
-			}
+			position = pos;
+			rotation = rot;
+			Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+			ls = new Vector3(scale.x / ps.x, scale.y / ps.y, scale.z / ps.z);
 			Engine.Refresh(gameObject);
 		}
 		internal void Detach() { if (_parent != null) _parent.children.Remove(this); _parent = null; }

@@ -28,7 +28,7 @@ namespace UnityEngine {
 		public static int width, height;
 		public static bool fullScreen;
 		static Screen() { Reset(); }
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
+		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 		internal static void Reset() { SetResolution(1280, 720, false); }
 	}
@@ -37,7 +37,7 @@ namespace UnityEngine {
 		public static Vector3 mousePosition;
 	}
 
-	public enum CursorMode { Auto, ForceSoftware }
+	public enum CursorMode { Auto }
 	public static class Cursor {
 		internal static Texture2D texture;
 		public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { Cursor.texture = texture; }
@@ -48,8 +48,8 @@ namespace UnityEngine {
 	}
 
 	public static class PlayerPrefs {
-		internal static Dictionary<string, object> values = new Dictionary<string, object>();
-		public static void DeleteAll() { values.Clear(); }
+		// the game stores nothing in PlayerPrefs, so there is nothing to delete
+		public static void DeleteAll() { }
 	}
 
 	public static class Debug {
@@ -84,7 +84,6 @@ namespace UnityEngine {
 		}
 		public static Object Load(string path, Type type) { return As(Load(path), type); }
 		public static T Load<T>(string path) where T : Object { return (T)As(Load(path), typeof(T)); }
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 		public static Object[] LoadAll(string path, Type type) {
 			path = path.Trim('/');
 			var found = Engine.assets.Where(p => path == "" || p.Key == path || p.Key.StartsWith(path + "/")).Select(p => p.Value).ToList();

@@ -6,14 +6,11 @@ namespace UnityEngine {
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 	}
 
 	public struct Vector3 {
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
@@ -25,7 +22,6 @@ namespace UnityEngine {
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
@@ -36,7 +32,6 @@ namespace UnityEngine {
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public override bool Equals(object o) { return o is Vector3 v && v.x == x && v.y == y && v.z == z; }
 		public override int GetHashCode() { return HashCode.Combine(x, y, z); }
-		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
 	public struct Quaternion {
@@ -52,8 +47,6 @@ namespace UnityEngine {
 			Vector3 t = 2f * Vector3.Cross(u, v);
 			return v + q.w * t + Vector3.Cross(u, t);
 		}
-		public static bool operator ==(Quaternion a, Quaternion b) { return Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > 0.999999f; }
-		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 		public static Quaternion AngleAxis(float angle, Vector3 axis) {
 			Vector3 n = axis.normalized * (float)Math.Sin(angle * Mathf.Deg2Rad / 2);
@@ -75,12 +68,10 @@ namespace UnityEngine {
 				}
 				return new Vector3(Angle360(ex), Angle360(ey), Angle360(ez));
 			}
-			set { this = Euler(value); }
 		}
 		static float Angle360(float rad) { return (rad * Mathf.Rad2Deg + 360) % 360; }
-		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
-		public static Quaternion LookRotation(Vector3 forward, Vector3 up) {
-			Vector3 f = forward.normalized, r = Vector3.Cross(up, f).normalized;
+		public static Quaternion LookRotation(Vector3 forward) {
+			Vector3 f = forward.normalized, r = Vector3.Cross(Vector3.up, f).normalized;
 			if (r == Vector3.zero) r = Vector3.right;
 			Vector3 u = Vector3.Cross(f, r);
 			float tr = r.x + u.y + f.z;
@@ -90,9 +81,6 @@ namespace UnityEngine {
 			float s2 = (float)Math.Sqrt(1 + f.z - r.x - u.y) * 2;
 			return new Quaternion((f.x + r.z) / s2, (f.y + u.z) / s2, s2 / 4, (r.y - u.x) / s2);
 		}
-		public override bool Equals(object o) { return o is Quaternion q && q.x == x && q.y == y && q.z == z && q.w == w; }
-		public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
-		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 	}
 
 	public struct Color {
@@ -101,12 +89,7 @@ namespace UnityEngine {
 		public static Color white { get { return new Color(1, 1, 1); } }
 		public static Color red { get { return new Color(1, 0, 0); } }
 		public static Color Lerp(Color a, Color b, float t) { t = Mathf.Clamp01(t); return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t); }
-		public static bool operator ==(Color a, Color b) { return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a; }
-		public static bool operator !=(Color a, Color b) { return !(a == b); }
 		public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
-		public override bool Equals(object o) { return o is Color c && c == this; }
-		public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
-		public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
 	}
 
 	public struct Color32 {
@@ -122,7 +105,6 @@ namespace UnityEngine {
 	public struct Bounds {
 		public Vector3 center, extents;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-		public Vector3 size { get { return extents * 2; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
 		public bool Intersects(Bounds o) {
@@ -131,7 +113,7 @@ namespace UnityEngine {
 	}
 
 	public struct Resolution {
-		public int width, height, refreshRate;
+		public int width, height;
 	}
 
 	public static class Mathf {
@@ -147,7 +129,6 @@ namespace UnityEngine {
 		public static float Sqrt(float v) { return (float)Math.Sqrt(v); }
 		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static int Min(int a, int b) { return Math.Min(a, b); }
-		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static int Max(int a, int b) { return Math.Max(a, b); }
 	}
 }
