@@ -66,7 +66,7 @@ public class AdventCalendarDoor : MonoBehaviour {
 		if(currentlyOpen && (my_playerData.GetCurrentLevel() - 1) / 8 != doorNumber) {
 			message = "Would you like to play day " + (doorNumber + 1) +"? You will lose all progress on your current day. \n\nNote: You wil NOT earn gold when replaying days.";
 		}
-		else if((my_playerData.GetCurrentLevel() - 1) % 8 != 0) {
+		else if((my_playerData.GetCurrentLevel() - 1) / 8 == doorNumber && (my_playerData.GetCurrentLevel() - 1) % 8 != 0) {
 			message = "Would you like to restart day " + (doorNumber + 1) +"? You will lose all progress on your current day. \n\nNote: You will NOT earn gold when replaying days.";	
 		}
 		

@@ -78,6 +78,14 @@ public class VillageJobTests : GameTest {
 		Assert.Equal(1, User.GetAdventLevel());
 		Assert.Equal(1f, Alpha("Game/Village/Calendar/Day2/Open"));
 
+		// part way through day 2: its door offers a restart, a closed later door offers nothing
+		User.SetCurrentLevel(10);
+		Run("click Game/Village/Calendar/Day5/Door", "wait 1");
+		Assert.DoesNotContain("day 5", Show("Game/Dialog/Message"));
+		Run("click Game/Village/Calendar/Day2/Door", "wait 1");
+		Assert.Contains("restart day 2?", Show("Game/Dialog/Message"));
+		Run("click Game/Dialog/No", "wait 1");
+
 		Run("click Game/Village/Calendar/Day1/Door", "wait 1");
 		Assert.Contains("play day 1?", Show("Game/Dialog/Message"));
 		Run("click Game/Dialog/Yes", "wait 1");
