@@ -142,6 +142,16 @@ public class LevelJobTests : GameTest {
 		Assert.Equal(5, user.GetCurrentLevel());
 	}
 
+	// a day played again after the next door has opened earns no gold, up to its 8th level
+	[Fact]
+	public void ReplayingADayEarnsNoGoldUpToItsLastLevel() {
+		Player(8, "mainTree1");
+		user.SetAdventLevel(1);
+		Play();
+		Assert.True(Level.isReplaying);
+		Assert.Contains("Gold [label 'Replay']", Show(S + "Gold"));
+	}
+
 	[Fact]
 	public void J12_TutorialArrowsFollowTheFirstLevelAndHelpComesBeforeLevels3_6_13() {
 		Player(1);
