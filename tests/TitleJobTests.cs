@@ -64,7 +64,11 @@ public class TitleJobTests : GameTest {
 	public void J3_SettingsAreAppliedAndSaved() {
 		Restart("TitleScreen");
 		FirstUser("Alice");
-		Run("click Menu/Options", "wait 1", "set Settings/Music 0.3", "set Settings/Sound 0.6", "set Settings/Cursor on", "click Settings/OK", "wait 1");
+		Run("click Menu/Options", "wait 1", "set Settings/Music 0.3", "set Settings/Sound 0.6", "set Settings/Cursor on", "set Settings/FullScreen on", "frames 1");
+		Assert.Equal(1920, Screen.width);
+		Run("set Settings/FullScreen off", "frames 1");
+		Assert.Equal(1024, Screen.width);
+		Run("click Settings/OK", "wait 1");
 		Assert.Equal(0.3f, SoundManager.musicVolume);
 		Assert.Contains("cursor CustomCursor", Show());
 

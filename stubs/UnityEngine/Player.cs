@@ -28,7 +28,8 @@ namespace UnityEngine {
 		public static int width, height;
 		public static bool fullScreen;
 		static Screen() { Reset(); }
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
+		// the display's resolution; width and height are the window's
+		public static Resolution currentResolution { get { return new Resolution { width = 1920, height = 1080 }; } }
 		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 		internal static void Reset() { SetResolution(1280, 720, false); }
 	}
