@@ -142,6 +142,20 @@ public class LevelJobTests : GameTest {
 		Assert.Equal(5, user.GetCurrentLevel());
 	}
 
+	// the last level of the 24th day ends the game: the completed dialog, then the village
+	[Fact]
+	public void TheLastLevelCompletesTheGame() {
+		Player(192, "mainTree1");
+		user.SetAdventLevel(23);
+		Play();
+		EmptyDeck();
+		Run("click " + S + "LevelEnd/Next", "wait 2");
+		Assert.Contains("Completed/OK", Show(S + "Completed"));
+		Run("click " + S + "Completed/OK", "wait 6");
+		Assert.Equal("", Show(S));
+		Assert.Contains("Game/Village/Play", Show("Game/Village"));
+	}
+
 	// a day played again after the next door has opened earns no gold, up to its 8th level
 	[Fact]
 	public void ReplayingADayEarnsNoGoldUpToItsLastLevel() {
