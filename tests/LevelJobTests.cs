@@ -142,6 +142,24 @@ public class LevelJobTests : GameTest {
 		Assert.Equal(5, user.GetCurrentLevel());
 	}
 
+	// clearing the layout ends the level at once, with no cards left
+	[Fact]
+	public void ClearingTheLayoutEndsTheLevel() {
+		Player(2);
+		Play();
+		for (int i = 0; i < 60 && Level.isPlaying; i++) {
+			Card free = Level.cData.m_CardSet.Cards.Find(c => c.m_Alive && c.GetCurrentState().IsSurface);
+			free.keCardID = CardData.Cards.card_joker;
+			free.gameObject.SendMessage("OnClick");
+			Run("frames 1");
+		}
+		Assert.False(Level.isPlaying);
+		Assert.True(Level.cData.DeckCount > 0);
+		Run("wait 5");
+		Assert.Equal(0, user.DeckScores[1].cardsRemaining);
+		Assert.Equal(3, user.GetCurrentLevel());
+	}
+
 	// the last level of the 24th day ends the game: the completed dialog, then the village
 	[Fact]
 	public void TheLastLevelCompletesTheGame() {
