@@ -1,5 +1,5 @@
 // The shared assets: the prefabs that scenes wire by reference and the assets the game loads by path
-// (ParticleSystems/SnowflakeExplosion, Prefabs/Levels/<name>). Level prefabs are laid out with the project's PyramidSpawner.
+// (ParticleSystems/SnowflakeExplosion, Prefabs/Levels/<name>, sounds). Level prefabs are laid out with the project's PyramidSpawner.
 using CyroTix;
 using UnityEngine;
 
@@ -58,6 +58,11 @@ public static partial class Scenes {
 		LayoutCardPrefab = Engine.Prefab("LayoutCard");
 		Add<CardSpawner>(LayoutCardPrefab).cardPrefab = CardPrefab;
 		Add<BoxCollider>(LayoutCardPrefab).size = new Vector3(0.5f, 0.7f, 100f);
+
+		// the sounds the game loads by name: the groups a building purchase and a calendar door play from, the level end song
+		Engine.RegisterAsset("SFX/PurchaseBuilding/purchaseBuilding", new AudioClip { name = "purchaseBuilding" });
+		Engine.RegisterAsset("SFX/AdventCalendar/adventCalendar", new AudioClip { name = "adventCalendar" });
+		Engine.RegisterAsset("09 CS_TBL - Level CompleteShort", new AudioClip { name = "09 CS_TBL - Level CompleteShort", length = 3f });
 
 		RegisterLevels();
 	}

@@ -9,10 +9,6 @@ using UnityEngine;
 public static partial class Scenes {
 	static void RegisterGame() {
 		GameScene.RegisterShopItem();
-		// the sounds the game loads by name: the groups a building purchase and a calendar door play from, the level end song
-		Engine.RegisterAsset("SFX/PurchaseBuilding/purchaseBuilding", new AudioClip { name = "purchaseBuilding" });
-		Engine.RegisterAsset("SFX/AdventCalendar/adventCalendar", new AudioClip { name = "adventCalendar" });
-		Engine.RegisterAsset("09 CS_TBL - Level CompleteShort", new AudioClip { name = "09 CS_TBL - Level CompleteShort", length = 3f });
 		Engine.RegisterScene("Game", GameScene.Build);
 	}
 
