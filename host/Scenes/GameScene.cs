@@ -85,22 +85,13 @@ public static partial class Scenes {
 			BuildVillage(root, meta);
 			BuildTutorials(root);
 
-			GameObject curtains = Obj("Curtains", root);
-			Add<UISprite>(curtains).spriteName = "curtain";
-			Add<Curtains>(curtains);
-			Label("Text", curtains.transform);
+			AddCurtains(root);
 
 			root.localScale = Vector3.one * (2f / 720f);
 		}
 
 		static void BuildDialogs(Transform root) {
-			GameObject d = Node("Dialog", root, 0, 800);
-			dialog = Add<OKCancelDialog>(d);
-			dialog.BackFadeSprite = Sprite("Fade", d.transform, "black", 0);
-			dialog.BackFadeSprite.color = new Color(0, 0, 0, 0);
-			dialog.messageText = Label("Message", d.transform, 0, 60);
-			Button("Yes", d.transform, dialog.onYes, -120, -80);
-			Button("No", d.transform, dialog.onCancel, 120, -80);
+			dialog = Dialog("Dialog", root, "Yes", "No", false);
 			gc.okCancel = dialog;
 
 			GameObject c = Obj("Character", root);

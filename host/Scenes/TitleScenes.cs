@@ -46,20 +46,6 @@ public static partial class Scenes {
 			return Add<UIInput>(go);
 		}
 
-		static OKCancelDialog Dialog(string name, Transform parent, string yes, string no, bool labels) {
-			OKCancelDialog d = Add<OKCancelDialog>(Node(name, parent, 0, 800));
-			d.BackFadeSprite = Sprite("Fade", d.transform, "black");
-			d.BackFadeSprite.color = new Color(0, 0, 0, 0);
-			d.messageText = Label("Message", d.transform, "", 0, 60);
-			GameObject y = Button(yes, d.transform, d.onYes, -120, -80);
-			GameObject n = Button(no, d.transform, d.onCancel, 120, -80);
-			if (labels) {
-				d.okButtonLabel = y.GetComponent<UILabel>();
-				d.cancelButtonLabel = n.GetComponent<UILabel>();
-			}
-			return d;
-		}
-
 		public static void Splash() {
 			GameObject splash = Obj("Splash");
 			Add<BoxCollider>(splash);
@@ -81,13 +67,6 @@ public static partial class Scenes {
 			Set(fade, "pyzaz", pyzaz);
 
 			AddCurtains(t);
-		}
-
-		static void AddCurtains(Transform parent) {
-			GameObject curtains = Obj("Curtains", parent);
-			Add<UISprite>(curtains).spriteName = "curtain";
-			Add<Curtains>(curtains);
-			Label("Text", curtains.transform, "");
 		}
 
 		public static void Build() {

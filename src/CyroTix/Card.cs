@@ -79,19 +79,16 @@ namespace CyroTix {
 			hollyOverlay.SetActive(doubled);
 		}
 
-		int depth(Dictionary<Card, int> known) {
-			int d;
-			if(known.TryGetValue(this, out d)) return d;
-			d = 0;
+		int depth() {
+			int d = 0;
 			foreach(Card cover in coveredBy) {
-				if(cover.m_Alive) d = Mathf.Max(d, cover.depth(known) + 1);
+				if(cover.m_Alive) d = Mathf.Max(d, cover.depth() + 1);
 			}
-			known[this] = d;
 			return d;
 		}
 
 		public CardState GetCurrentState() {
-			int d = depth(new Dictionary<Card, int>());
+			int d = depth();
 			return new CardState() {
 				card = this, m_Alive = m_Alive, IsFacing = IsFacing, IsIce = ice, IsKey = key,
 				IsLocked = locked, IsPadlock = padlock, IsDoubled = doubled, depth = d, IsSurface = d == 0
@@ -114,7 +111,7 @@ namespace CyroTix {
 		public void DoUpdate(SolitaireLevel _level) {
 			if(!m_Alive) return;
 			bool changed = false;
-			if(!IsFacing && GetCurrentState().IsSurface) {
+			if(!IsFacing && !coveredBy.Exists(cover => cover.m_Alive)) {
 				IsFacing = true;
 				changed = true;
 			}
