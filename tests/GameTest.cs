@@ -11,7 +11,6 @@ public abstract class GameTest : IDisposable {
 
 	protected GameTest() {
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
-		Restart(null);
 	}
 
 	// a new run of the host on the same saved data
@@ -19,6 +18,25 @@ public abstract class GameTest : IDisposable {
 		Engine.Reset();
 		Scenes.RegisterAll();
 		if (scene != null) Engine.LoadScene(scene);
+	}
+
+	// a new player at `level`, past the first visit's intro, with these buildings, in a new run of the Game scene
+	protected PlayerData NewPlayer(int level, params string[] buildings) {
+		Restart("Game");
+		PlayerManager players = Databases.instance.playerManager;
+		players.AddNewUser("Tester" + level);
+		PlayerData user = players.CurrentUser;
+		user.SetCurrentLevel(level);
+		user.buildings.AddRange(buildings);
+		user.EventOnce("ShowIntroToCalendar");
+		return user;
+	}
+
+	// a new run of the host on the saved data, up to the Databases object
+	protected Databases Rerun() {
+		Restart(null);
+		Scenes.EnsureDatabases();
+		return Databases.instance;
 	}
 
 	protected string Run(params string[] commands) {

@@ -12,12 +12,7 @@ public class LevelJobTests : GameTest {
 
 	// a player who has had the intro, at `level` of the current deck, with these buildings
 	void Player(int level, params string[] buildings) {
-		Restart("Game");
-		Databases.instance.playerManager.AddNewUser("Tester" + level);
-		user = Databases.instance.playerManager.CurrentUser;
-		user.SetCurrentLevel(level);
-		user.buildings.AddRange(buildings);
-		user.EventOnce("ShowIntroToCalendar");
+		user = NewPlayer(level, buildings);
 		Run("wait 1");
 	}
 
@@ -235,9 +230,8 @@ public class LevelJobTests : GameTest {
 		Run("click " + S + "Menu/Resume", "wait 1");
 		Assert.Equal(1f, Time.timeScale);
 
-		Restart(null);
-		Scenes.EnsureDatabases();
-		Assert.Equal(0.3f, Databases.instance.Settings.Settings.MusicVolume);
-		Assert.Equal(1, Databases.instance.playerManager.CurrentUser.CardBack);
+		Databases saved = Rerun();
+		Assert.Equal(0.3f, saved.Settings.Settings.MusicVolume);
+		Assert.Equal(1, saved.playerManager.CurrentUser.CardBack);
 	}
 }

@@ -11,19 +11,9 @@ public class RulesCardsTests : GameTest {
 	SolitaireLevel level;
 	TopCard top;
 
-	PlayerData NewUser(int number, string[] buildings) {
-		Restart("Game");
-		PlayerManager players = Databases.instance.playerManager;
-		players.AddNewUser("Tester");
-		players.CurrentUser.SetCurrentLevel(number);
-		players.CurrentUser.buildings.AddRange(buildings);
-		players.CurrentUser.EventOnce("ShowIntroToCalendar");
-		return players.CurrentUser;
-	}
-
 	// levels 3, 6 and 13 (IcePadlock, Holly, KeysSnow) start once their help is closed
 	void Play(int number, params string[] buildings) {
-		NewUser(number, buildings);
+		NewPlayer(number, buildings);
 		Run("frames 1");
 		GameController game = GameObject.Find("Game").GetComponent<GameController>();
 		game.StartCoroutine(game.StartCurrentLevel(false));
@@ -174,6 +164,7 @@ public class RulesCardsTests : GameTest {
 
 	[Fact]
 	public void DealerGivesTheSameDeckForASeedAndLeavesFixedCardsOutOfTheFirstPack() {
+		Restart(null);
 		List<C> a = Prepared("Tutorial", 7).cData.m_CardSet.Cards.ConvertAll(c => c.keCardID);
 		SolitaireLevel same = Prepared("Tutorial", 7);
 		Assert.Equal(a, same.cData.m_CardSet.Cards.ConvertAll(c => c.keCardID));
@@ -193,7 +184,7 @@ public class RulesCardsTests : GameTest {
 	// reindeerBarn1 shortens a run to 6 cards
 	[Fact]
 	public void CardRunReportsPreRunStartContinueThenEndOrCancelled() {
-		NewUser(1, new[] { "reindeerBarn1" });
+		NewPlayer(1, "reindeerBarn1");
 		GameCardRun run = new GameCardRun();
 		List<string> events = new List<string>();
 		run.onPreRun += (count, start, r) => events.Add("pre" + count + "/" + start);

@@ -1,4 +1,4 @@
-// The player's rules: powerup unlocks and charges, level stats, stars, events once, profiles and settings kept across runs,
+// The player's rules: powerup unlocks and charges, level stats, stars, events once, profiles kept across runs,
 // building purchases and the EventManager's handlers. HudPowerups and the character dialog live in the Game scene.
 using System.Collections.Generic;
 using System.Linq;
@@ -7,31 +7,13 @@ using UnityEngine;
 using Xunit;
 
 public class RulesPlayerTests : GameTest {
-	PlayerManager players;
-
-	PlayerData GameUser(int level, params string[] buildings) {
-		Restart("Game");
-		players = Databases.instance.playerManager;
-		players.AddNewUser("Tester");
-		players.CurrentUser.SetCurrentLevel(level);
-		players.CurrentUser.buildings.AddRange(buildings);
-		return players.CurrentUser;
-	}
-
-	// a new run of the host on the saved data, up to the Databases object
-	Databases Rerun() {
-		Restart(null);
-		Scenes.EnsureDatabases();
-		return Databases.instance;
-	}
-
 	string Said() {
 		return GameObject.Find("Game/Character/Message/Text").GetComponent<UILabel>().text;
 	}
 
 	[Fact]
 	public void PowerupsUnlockAtTheHighestPurchasedBuildingLevel() {
-		PlayerData user = GameUser(1, "elfHouses1", "elfHouses2", "bakery3", "santaHouse1", "sweetShop4", "reindeerBarn2", "snowFamily1", "paths3");
+		PlayerData user = NewPlayer(1, "elfHouses1", "elfHouses2", "bakery3", "santaHouse1", "sweetShop4", "reindeerBarn2", "snowFamily1", "paths3");
 		Assert.Equal(2, HudPowerups.JokerUnlockLevel());
 		Assert.Equal(3, HudPowerups.ClearTopCardsUnlockLevel());
 		Assert.Equal(1, HudPowerups.TurnToFaceUnlockLevel());
@@ -45,7 +27,7 @@ public class RulesPlayerTests : GameTest {
 
 	[Fact]
 	public void PowerupChargesResetFromUnlocksAreUsedStoredAndReloaded() {
-		PlayerData user = GameUser(1, "mainTree1", "mainTree2", "elfHouses1", "bakery1", "workshop2");
+		PlayerData user = NewPlayer(1, "mainTree1", "mainTree2", "elfHouses1", "bakery1", "workshop2");
 		HudPowerups.ResetHudPowerups();
 		Assert.Equal(2, HudPowerups.GetUndoRemaining());
 		Assert.Equal(1, HudPowerups.GetJokerRemaining());
@@ -116,7 +98,7 @@ public class RulesPlayerTests : GameTest {
 
 	[Fact]
 	public void ProfilesAreAddedSwitchedDeletedAndKeptAcrossRuns() {
-		players = Rerun().playerManager;
+		PlayerManager players = Rerun().playerManager;
 		Assert.Null(players.CurrentUser);
 		players.AddNewUser("Anna");
 		players.AddNewUser("Ben");
@@ -146,25 +128,8 @@ public class RulesPlayerTests : GameTest {
 	}
 
 	[Fact]
-	public void SettingsAreSavedAndReloaded() {
-		SettingsDatabase settings = Rerun().Settings;
-		Assert.Equal(1f, settings.Settings.MusicVolume);
-		Assert.Equal(1f, settings.Settings.SoundVolume);
-		settings.Settings.MusicVolume = 0.25f;
-		settings.Settings.SoundVolume = 0.5f;
-		settings.Settings.FullScreen = true;
-		settings.Settings.CustomCursor = true;
-		settings.Save(false);
-
-		SettingsDatabase.SettingsData loaded = Rerun().Settings.Settings;
-		Assert.Equal(0.25f, loaded.MusicVolume);
-		Assert.Equal(0.5f, loaded.SoundVolume);
-		Assert.True(loaded.FullScreen && loaded.CustomCursor);
-	}
-
-	[Fact]
 	public void BuildingsNeedCoinsAndRequirementsAndAPurchasePaysRecordsAndTellsTheEventManager() {
-		PlayerData user = GameUser(1);
+		PlayerData user = NewPlayer(1);
 		user.coins = 100;
 		NewBuildings buildings = Databases.instance.buildingsDatabase;
 		buildingData tree = buildings.GetBuilding("mainTree1"), snow = buildings.GetBuilding("snowFamily1"), sweets = buildings.GetBuilding("sweetShop1");
@@ -196,7 +161,7 @@ public class RulesPlayerTests : GameTest {
 
 	[Fact]
 	public void BuildingPurchasedShowsOnlyThatBuildingsMessage() {
-		GameUser(1);
+		NewPlayer(1);
 		NewBuildings buildings = Databases.instance.buildingsDatabase;
 		EventManager.OnBuildingPurchased(buildings.GetBuilding("paths4"));
 		Assert.Contains("peek your next card", Said());
@@ -208,7 +173,8 @@ public class RulesPlayerTests : GameTest {
 	// the first visit shows the intro once; level 5 without the tree asks for it first; level 9 tells of the card pictures once
 	[Fact]
 	public void MetaEnterShowsEachMessageWhenItsTimeComes() {
-		PlayerData user = GameUser(5);
+		PlayerData user = NewPlayer(5);
+		user.events.Clear();
 		GameController game = GameObject.Find("Game").GetComponent<GameController>();
 		Run("wait 3");
 		Assert.Contains("Christmas Tree!", Said());

@@ -7,12 +7,8 @@ public class VillageJobTests : GameTest {
 
 	// a saved profile past the intro, then a new run of the Game scene on it
 	void Profile(int level, int coins) {
-		Restart(null);
-		Scenes.EnsureDatabases();
-		Databases.instance.playerManager.AddNewUser("Tester");
-		User.SetCurrentLevel(level);
+		NewPlayer(level);
 		User.SetAdventLevel((level - 1) / 8);
-		User.EventOnce("ShowIntroToCalendar");
 		User.coins = coins;
 		Databases.instance.playerManager.Save(false);
 		Restart("Game");
