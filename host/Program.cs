@@ -75,10 +75,10 @@ public static class HostLoop {
 				UIToggle toggle = go.GetComponent<UIToggle>();
 				if (slider != null) slider.value = float.Parse(arg, CultureInfo.InvariantCulture);
 				else if (toggle != null) toggle.value = arg == "on" || arg == "true" || arg == "1";
-				else return "error: " + go.name + " has no slider or toggle\n";
+				else return SetField(go, arg);
 				break;
 			case "menu":
-				foreach (MonoBehaviour m in go.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c.gameObject == go)) {
+				foreach (MonoBehaviour m in Scripts(go)) {
 					MethodInfo mi = m.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 						.FirstOrDefault(x => x.GetCustomAttribute<ContextMenu>()?.menuItem == arg);
 					if (mi != null) {
@@ -93,6 +93,24 @@ public static class HostLoop {
 				return "error: " + go.name + " has no menu item " + arg + "\n";
 		}
 		return "";
+	}
+
+	// the scripts on the object itself
+	static MonoBehaviour[] Scripts(GameObject go) {
+		return go.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c.gameObject == go).ToArray();
+	}
+
+	// "FIELD VALUE": a public field of a script on the object, as the inspector sets it (e.g. AILevelRun's useMissingSeedsFile)
+	static string SetField(GameObject go, string arg) {
+		string name = Next(ref arg);
+		foreach (MonoBehaviour m in Scripts(go)) {
+			FieldInfo f = m.GetType().GetField(name);
+			if (f != null) {
+				f.SetValue(m, Convert.ChangeType(arg, f.FieldType, CultureInfo.InvariantCulture));
+				return "";
+			}
+		}
+		return "error: " + go.name + " has no slider, toggle or field " + name + "\n";
 	}
 
 	// the first word of rest, or a "quoted path" (names may hold spaces); rest keeps what follows

@@ -9,7 +9,7 @@ using Xunit;
 // J13-J15: the designers' tools, run from the host's AIRun, SeedsGenerator and LayoutTools scenes.
 public class ToolJobTests : GameTest {
 	[Fact]
-	public void J13_AIRunPlaysEveryLevelAHundredTimesAndWritesItsStats() {
+	public void J13_AIRunPlaysEveryLevelAHundredTimesAndWritesItsStatsOrOnlyTheMissingSeedsLevels() {
 		Restart("AIRun");
 		Run("frames 600");
 		JObject log = JObject.Parse(File.ReadAllText(Path.Combine(dataPath, "AIRunLevelData.txt")));
@@ -18,6 +18,12 @@ public class ToolJobTests : GameTest {
 			Assert.Equal(100, (int)level.Value["Averadge_Over"] + (int)level.Value["Failures"]);
 			Assert.True((int)level.Value["Cards_Min"] <= (int)level.Value["Cards_Max"]);
 		}
+
+		// set in the inspector: only the levels of the MissingSeeds list, into Log.txt
+		Restart("AIRun");
+		Run("set AILevelRun useMissingSeedsFile true", "frames 200");
+		log = JObject.Parse(File.ReadAllText(Path.Combine(dataPath, "Log.txt")));
+		Assert.Equal(new[] { "Default" }, log.Properties().Select(p => p.Name));
 	}
 
 	[Fact]
