@@ -14,6 +14,8 @@ public class MetaScreenController : MonoBehaviour {
 	public void StartMeta()
 	{
 		MetaUI.SetActive (true);
+		itemBar.DoShow ();
+		topBar.DoShow ();
 	}
 	
 	public void ExitMeta()

@@ -117,6 +117,10 @@ public class LevelJobTests : GameTest {
 		Assert.Contains("Row2/Score [label '28']", end);
 		Assert.Contains("Row3/Cards [label '" + user.DeckScores[2].cardsRemaining + "']", end);
 		Assert.Contains("Row4/Gold [label '-']", end);
+		PlayerData saved = PlayerManager.Load().CurrentUser;
+		Assert.Equal(4, saved.GetCurrentLevel());
+		Assert.Equal(user.GetCoins(), saved.GetCoins());
+		Assert.Equal(user.DeckScores[2], saved.DeckScores[2]);
 
 		Run("click " + S + "LevelEnd/Next", "wait 6");
 		Assert.Contains("Level [label '4/4']", Show(S + "Level"));

@@ -38,6 +38,14 @@ public class VillageJobTests : GameTest {
 		Run("mouse 5 5", "wait 1");
 		Assert.Equal(0f, Y("Game/Village/TopBar"));
 		Assert.Equal(0f, Y("Game/Village/ItemBar"));
+		// back from a level, the bars still hide and show
+		User.buildings.Add("mainTree1");
+		Run("click Game/Village/Play", "wait 1", "click Game/Dialog/No", "wait 6", "click Game/InGame/Screen/Pause", "wait 1");
+		Run("click Game/InGame/Screen/Menu/Quit", "wait 1", "click Game/Dialog/Yes", "wait 9");
+		Assert.Equal(100f, Y("Game/Village/TopBar"));
+		Assert.Equal(-150f, Y("Game/Village/ItemBar"));
+		Run("mouse 9 9", "wait 1");
+		Assert.Equal(0f, Y("Game/Village/TopBar"));
 	}
 
 	[Fact]

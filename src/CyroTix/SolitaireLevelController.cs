@@ -245,6 +245,7 @@ namespace CyroTix
 			int level = playerData.GetCurrentLevel ();
 			playerData.SetLevelStats(cData.longestRun, cData.goldCollected, cData.cardsRemain, cData.score);
 			HudPowerups.StoreHUDPowerups();
+			EventManager.OnLevelComplete (null, this);
 
 			m_IngameLevel.EndLevel (this, cData, () => {
 				UserInterface.ShowLevelEnd(m_IngameLevel);
