@@ -55,7 +55,6 @@ public static class HostLoop {
 		switch (verb) {
 			case "click":
 				if (go.collider != null && !go.collider.enabled) return "error: " + go.name + " cannot be clicked\n";
-				UICamera.currentTouch = new UICamera.MouseOrTouch();
 				UICamera.hoveredObject = go;
 				go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 				Engine.Frame();

@@ -60,8 +60,6 @@ public class ChangeCards : MonoBehaviour {
 	}
 
 	void Choose(int back) {
-		if (back > HudPowerups.CardBackgroundUnlockLevel())
-			return;
 		SoundManager.PlaySFX("undo");
 		PlayerManager players = Databases.instance.playerManager;
 		players.CurrentUser.CardBack = back;

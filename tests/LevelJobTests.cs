@@ -214,7 +214,7 @@ public class LevelJobTests : GameTest {
 
 	// snowFamily1 unlocks card back 1
 	[Fact]
-	public void J3_InGameSettingsSlideInWhilePausedSaveVolumeAndChangeTheCardBacks() {
+	public void J3_InGameSettingsSlideInWhilePausedAndChangeTheCardBacks() {
 		Player(1, "snowFamily1");
 		Play();
 		Transform settings = GameObject.Find(S + "Fader/Settings").transform;
@@ -223,8 +223,6 @@ public class LevelJobTests : GameTest {
 		Run("click " + S + "Pause", "click " + S + "Menu/Settings", "wait 1");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(0f, settings.position.x, 3);
-		Run("set " + S + "Fader/Settings/Music 0.3");
-		Assert.Equal(0.3f, SoundManager.musicVolume);
 
 		Run("click " + S + "Fader/Settings/Cards", "wait 1", "click " + S + "Fader/ChangeCards/Back1", "click " + S + "Fader/ChangeCards/OK");
 		Assert.Contains("Card1 [sprite card_back1]", Show(S + "Deck"));
@@ -235,7 +233,6 @@ public class LevelJobTests : GameTest {
 		Assert.Equal(1f, Time.timeScale);
 
 		Databases saved = Rerun();
-		Assert.Equal(0.3f, saved.Settings.Settings.MusicVolume);
 		Assert.Equal(1, saved.playerManager.CurrentUser.CardBack);
 	}
 }

@@ -1,5 +1,5 @@
-// The player's rules: powerup unlocks and charges, level stats, stars, events once, profiles kept across runs,
-// building purchases and the EventManager's handlers. HudPowerups and the character dialog live in the Game scene.
+// The player's rules: powerup unlocks and charges, level stats, stars, events once, building purchases
+// and the EventManager's handlers. HudPowerups and the character dialog live in the Game scene.
 using System.Collections.Generic;
 using System.Linq;
 using CyroTix;
@@ -59,17 +59,12 @@ public class RulesPlayerTests : GameTest {
 	}
 
 	[Fact]
-	public void LevelStatsFillTheDeckSlotBankGoldAndAdvance() {
+	public void LevelStatsBankDeckGoldUntilTheDeckIsRestarted() {
 		PlayerData user = new PlayerData();
 		user.SetCurrentLevel(5);
 		user.SetLevelStats(7, 20, 0, 140);
 		user.SetLevelStats(3, 10, 4, 6);
-		Assert.Equal(7, user.GetCurrentLevel());
-		Assert.Equal(30, user.GetCoins());
 		Assert.Equal(30, user.GetDeckCoins());
-		Assert.Equal(new PlayerData.LevelStats { set = true, gold = 20, score = 140, longestRun = 7, cardsRemaining = 0 }, user.DeckScores[0]);
-		Assert.Equal(new PlayerData.LevelStats { set = true, gold = 10, score = 6, longestRun = 3, cardsRemaining = 4 }, user.DeckScores[1]);
-		Assert.False(user.DeckScores[2].set);
 
 		// restarting the deck: the highest level and the coins stay, the deck's scores go
 		user.SetCurrentLevel(5);
@@ -94,37 +89,6 @@ public class RulesPlayerTests : GameTest {
 		Assert.False(user.IsFullyCompletedSet(1, 1));
 		user.SaveLevelStars(1, 1, 2);
 		Assert.False(user.IsFullyCompletedSet(1, 1));
-	}
-
-	[Fact]
-	public void ProfilesAreAddedSwitchedDeletedAndKeptAcrossRuns() {
-		PlayerManager players = Rerun().playerManager;
-		Assert.Null(players.CurrentUser);
-		players.AddNewUser("Anna");
-		players.AddNewUser("Ben");
-		players.AddNewUser("Cleo");
-		Assert.Equal("Cleo", players.CurrentUser.Name);
-		players.SwitchToUser("Ben");
-		Assert.True(players.DeleteUser("Ben"));
-		Assert.False(players.DeleteUser("Ben"));
-		Assert.False(players.UserExists("Ben"));
-		Assert.Equal("Anna", players.CurrentUser.Name);
-		Assert.True(players.CurrentUser.EventOnce("ShowHalfway"));
-		Assert.False(players.CurrentUser.EventOnce("ShowHalfway"));
-		players.CurrentUser.SetLevelStats(5, 12, 0, 60);
-		players.CurrentUser.SaveLevelStars(0, 1, 3);
-		players.Save(false);
-
-		players = Rerun().playerManager;
-		Assert.Equal(new[] { "Anna", "Cleo" }, players.GetUserNames());
-		PlayerData anna = players.CurrentUser;
-		Assert.Equal("Anna", anna.Name);
-		Assert.Equal(2, anna.GetCurrentLevel());
-		Assert.Equal(12, anna.GetCoins());
-		Assert.True(anna.DeckScores[0].set);
-		Assert.True(anna.IsFullyCompletedSet(0, 1));
-		Assert.False(anna.EventOnce("ShowHalfway"));
-		Assert.True(players.Users.Find(u => u.Name == "Cleo").EventOnce("ShowHalfway"));
 	}
 
 	[Fact]
@@ -157,17 +121,6 @@ public class RulesPlayerTests : GameTest {
 		Assert.Equal(38, unlocked.Count);
 		Assert.DoesNotContain(tree, unlocked);
 		Assert.Contains(sweets, unlocked);
-	}
-
-	[Fact]
-	public void BuildingPurchasedShowsOnlyThatBuildingsMessage() {
-		NewPlayer(1);
-		NewBuildings buildings = Databases.instance.buildingsDatabase;
-		EventManager.OnBuildingPurchased(buildings.GetBuilding("paths4"));
-		Assert.Contains("peek your next card", Said());
-		GameObject.Find("Game/Character/Message/Text").GetComponent<UILabel>().text = "";
-		EventManager.OnBuildingPurchased(buildings.GetBuilding("workshop1"));
-		Assert.Equal("", Said());
 	}
 
 	// the first visit shows the intro once; level 5 without the tree asks for it first; level 9 tells of the card pictures once

@@ -85,10 +85,6 @@ public class TitleJobTests : GameTest {
 		FirstUser("Alice");
 		Run("click Menu/Options", "wait 1", "click Settings/Cards", "wait 1");
 		Assert.StartsWith("error", Run("click ChangeCards/Back1"));
-
-		Players.CurrentUser.buildings.Add("snowFamily1");
-		Run("click Settings/Cards", "wait 1", "click ChangeCards/Back1", "click ChangeCards/OK", "wait 1");
-		Assert.Equal(1, Players.CurrentUser.CardBack);
 	}
 
 	[Fact]

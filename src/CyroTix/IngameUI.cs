@@ -86,8 +86,7 @@ namespace CyroTix
 		IEnumerator curtainSequence(Action then, float hold) {
 			TweenAlpha.Begin(curtain.gameObject, 0.4f, 1f);
 			yield return new WaitForSeconds(hold);
-			if (then != null)
-				then();
+			then();
 			TweenAlpha.Begin(curtain.gameObject, 0.4f, 0f);
 			yield return new WaitForSeconds(0.4f);
 		}

@@ -38,10 +38,6 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	public static void PlaySFX(AudioClip clip) {
-		if (clip == null) {
-			Debug.LogError("SoundManager: no clip to play");
-			return;
-		}
 		PlaySFX(clip.name);
 	}
 
@@ -53,13 +49,13 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	public static AudioClip Load(string clipName) {
-		return Resources.Load<AudioClip>(clipName) ?? new AudioClip { name = clipName };
+		return Resources.Load<AudioClip>(clipName);
 	}
 
 	// One clip of the group, at random: the clips registered under SFX/<group>/.
 	public static AudioClip LoadFromGroup(string group) {
 		UnityEngine.Object[] clips = Resources.LoadAll("SFX/" + group, typeof(AudioClip));
-		return clips.Length == 0 ? null : (AudioClip)clips[UnityEngine.Random.Range(0, clips.Length)];
+		return (AudioClip)clips[UnityEngine.Random.Range(0, clips.Length)];
 	}
 
 	public static void Play(AudioClip clip, bool loop, Action onEnd) {

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text;
 
 namespace UnityEngine {
@@ -247,7 +246,7 @@ namespace UnityEngine {
 		}
 		static void CopyFields(object from, object to, Dictionary<Object, Object> map) {
 			if (from is Behaviour b) ((Behaviour)to)._enabled = b._enabled;
-			foreach (FieldInfo f in Fields(from.GetType())) f.SetValue(to, CopyValue(f.GetValue(from), f.FieldType, map));
+			foreach (FieldInfo f in Fields(from.GetType())) f.SetValue(to, CopyValue(f.GetValue(from), map));
 		}
 		static Dictionary<Type, List<FieldInfo>> fields = new Dictionary<Type, List<FieldInfo>>();
 		static List<FieldInfo> Fields(Type type) {
@@ -258,33 +257,12 @@ namespace UnityEngine {
 					!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && Serialized(f.FieldType)));
 			return fields[type] = list;
 		}
-		static bool IsList(Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>); }
-		// what Unity serializes: objects, plain values, [Serializable] classes of the project, arrays and lists of them
+		// what Unity serializes and the game's objects hold: objects and plain values
 		static bool Serialized(Type t) {
-			if (t.IsArray) t = t.GetElementType();
-			else if (IsList(t)) t = t.GetGenericArguments()[0];
-			return typeof(Object).IsAssignableFrom(t) || t.IsPrimitive || t.IsEnum || t == typeof(string) || Simple(t) ||
-				t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && !(t.Namespace ?? "").StartsWith("System");
+			return typeof(Object).IsAssignableFrom(t) || t.IsPrimitive || t.IsEnum || t == typeof(string) || t.IsValueType && t.Namespace == "UnityEngine";
 		}
-		static bool Simple(Type t) { return t.IsValueType && t.Namespace == "UnityEngine"; }
-		static object CopyValue(object v, Type t, Dictionary<Object, Object> map) {
-			if (v == null || t.IsPrimitive || t.IsEnum || t == typeof(string) || Simple(t)) return v;
-			if (v is Object o) return map.TryGetValue(o, out Object m) ? m : o;
-			if (t.IsArray) {
-				var a = (Array)v;
-				var r = Array.CreateInstance(t.GetElementType(), a.Length);
-				for (int i = 0; i < a.Length; i++) r.SetValue(CopyValue(a.GetValue(i), t.GetElementType(), map), i);
-				return r;
-			}
-			if (IsList(t)) {
-				var r = (IList)Activator.CreateInstance(t);
-				foreach (object e in (IList)v) r.Add(CopyValue(e, t.GetGenericArguments()[0], map));
-				return r;
-			}
-			object n = t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null
-				? RuntimeHelpers.GetUninitializedObject(t) : Activator.CreateInstance(t, true);
-			CopyFields(v, n, map);
-			return n;
+		static object CopyValue(object v, Dictionary<Object, Object> map) {
+			return v is Object o && map.TryGetValue(o, out Object m) ? m : v;
 		}
 	}
 }
