@@ -38,6 +38,10 @@ public static class HostLoop {
 					return Engine.Render(root) ?? "error: no object " + root + "\n";
 				case "load": Engine.LoadScene(rest); break;
 				case "quit": Application.Quit(); break;
+				case "pause":
+					if (rest != "on" && rest != "off") throw new FormatException();
+					Engine.SendToAll("OnApplicationPause", rest == "on");
+					break;
 				case "click": case "hover": case "type": case "set": case "menu":
 					string path = Next(ref rest);
 					GameObject go = GameObject.Find(path);
@@ -54,6 +58,7 @@ public static class HostLoop {
 	static string Act(string verb, GameObject go, string arg) {
 		switch (verb) {
 			case "click":
+				if (!Engine.OnScreen(go)) return "error: " + go.name + " is off screen\n";
 				if (go.collider != null && !go.collider.enabled) return "error: " + go.name + " cannot be clicked\n";
 				UICamera.hoveredObject = go;
 				go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
@@ -105,7 +110,11 @@ public static class HostLoop {
 		foreach (MonoBehaviour m in Scripts(go)) {
 			FieldInfo f = m.GetType().GetField(name);
 			if (f != null) {
-				f.SetValue(m, Convert.ChangeType(arg, f.FieldType, CultureInfo.InvariantCulture));
+				try {
+					f.SetValue(m, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, arg) : Convert.ChangeType(arg, f.FieldType, CultureInfo.InvariantCulture));
+				} catch (Exception e) when (e is ArgumentException || e is InvalidCastException || e is OverflowException) {
+					return "error: bad value '" + arg + "' for " + name + "\n";
+				}
 				return "";
 			}
 		}

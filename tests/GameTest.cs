@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -45,8 +46,9 @@ public abstract class GameTest : IDisposable {
 		return output;
 	}
 
+	// what is on screen, without the objects' pixel positions
 	protected string Show(string path = null) {
-		return Engine.Render(path) ?? "";
+		return Regex.Replace(Engine.Render(path) ?? "", @" \(\d+,\d+\)", "");
 	}
 
 	public void Dispose() {

@@ -127,13 +127,14 @@ public class LevelJobTests : GameTest {
 		Assert.True(Level.isPlaying);
 		EmptyDeck();
 		Assert.Contains("LevelEnd/Day [label 'Day 1 - Morning']", Show(S + "LevelEnd"));
-		Run("click " + S + "LevelEnd/Next", "wait 6");
+		Run("click " + S + "LevelEnd/Next", "wait 6", "click Game/Village/Calendar/Close", "wait 1");
 		Assert.Equal("", Show(S));
+		Assert.DoesNotContain("Game/Village/Calendar", Show("Game/Village"));
 		Assert.Contains("TopBar/Day [label 'Day 1 - Evening']", Show("Game/Village/TopBar"));
 
 		Play();
 		Assert.True(Level.isPlaying);
-		Run("click " + S + "Pause", "click " + S + "Menu/Quit", "wait 1");
+		Run("click " + S + "Pause", "wait 1", "click " + S + "Menu/Quit", "wait 1");
 		Assert.Contains("quit the current level", Show("Game/Dialog"));
 		Run("click Game/Dialog/Yes", "wait 6");
 		Assert.Equal("", Show(S));
@@ -212,27 +213,27 @@ public class LevelJobTests : GameTest {
 		}
 	}
 
-	// snowFamily1 unlocks card back 1
+	// snowFamily4 unlocks the last card back, 4
 	[Fact]
 	public void J3_InGameSettingsSlideInWhilePausedAndChangeTheCardBacks() {
-		Player(1, "snowFamily1");
+		Player(1, "snowFamily4");
 		Play();
 		Transform settings = GameObject.Find(S + "Fader/Settings").transform;
 		float away = settings.position.x;
 		Assert.True(away > 1);
-		Run("click " + S + "Pause", "click " + S + "Menu/Settings", "wait 1");
+		Run("click " + S + "Pause", "wait 1", "click " + S + "Menu/Settings", "wait 1");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(0f, settings.position.x, 3);
 
-		Run("click " + S + "Fader/Settings/Cards", "wait 1", "click " + S + "Fader/ChangeCards/Back1", "click " + S + "Fader/ChangeCards/OK");
-		Assert.Contains("Card1 [sprite card_back1]", Show(S + "Deck"));
-		Assert.Contains("Card 0/Card(Clone) [sprite card_back1]", Show("PeakA"));
+		Run("click " + S + "Fader/Settings/Cards", "wait 1", "click " + S + "Fader/ChangeCards/Back4", "click " + S + "Fader/ChangeCards/OK");
+		Assert.Contains("Card1 [sprite card_back4]", Show(S + "Deck"));
+		Assert.Contains("Card 0/Card(Clone) [sprite card_back4]", Show("PeakA"));
 		Run("click " + S + "Fader/Settings/OK", "wait 1");
 		Assert.Equal(away, settings.position.x, 3);
 		Run("click " + S + "Menu/Resume", "wait 1");
 		Assert.Equal(1f, Time.timeScale);
 
 		Databases saved = Rerun();
-		Assert.Equal(1, saved.playerManager.CurrentUser.CardBack);
+		Assert.Equal(4, saved.playerManager.CurrentUser.CardBack);
 	}
 }

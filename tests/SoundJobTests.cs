@@ -22,10 +22,9 @@ public class SoundJobTests : GameTest {
 		float pitch = SoundManager.effectsPlayed.Last().pitch;
 		Assert.InRange(pitch, 0.8f, 1.2f);
 
-		GameObject audio = GameObject.Find("GARNORENAudio");
-		audio.SendMessage("OnApplicationPause", true);
+		Run("pause on");
 		Assert.True(SoundManager.paused);
-		audio.SendMessage("OnApplicationPause", false);
+		Run("pause off");
 		Assert.False(SoundManager.paused);
 	}
 }

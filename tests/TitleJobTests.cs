@@ -7,7 +7,7 @@ public class TitleJobTests : GameTest {
 	PlayerManager Players { get { return Databases.instance.playerManager; } }
 
 	void FirstUser(string name) {
-		Run("wait 1", "type FirstUser/Name " + name, "click FirstUser/OK", "wait 1", "click PlayStyle/Relaxed", "wait 2");
+		Run("wait 2", "type FirstUser/Name " + name, "click FirstUser/OK", "wait 1", "click PlayStyle/Relaxed", "wait 2");
 	}
 
 	[Fact]
@@ -31,7 +31,7 @@ public class TitleJobTests : GameTest {
 	[Fact]
 	public void J2_ProfilesRefuseEmptyAndTakenNamesAndAreKeptAcrossRuns() {
 		Restart("TitleScreen");
-		Run("wait 1", "click FirstUser/OK", "wait 1");
+		Run("wait 2", "click FirstUser/OK", "wait 1");
 		Assert.Equal(0, Players.GetUserCount());
 
 		FirstUser("Alice");
@@ -84,13 +84,14 @@ public class TitleJobTests : GameTest {
 		Restart("TitleScreen");
 		FirstUser("Alice");
 		Run("click Menu/Options", "wait 1", "click Settings/Cards", "wait 1");
-		Assert.StartsWith("error", Run("click ChangeCards/Back1"));
+		Assert.Equal("error: Back1 cannot be clicked\n", Run("click ChangeCards/Back1"));
 	}
 
 	[Fact]
 	public void J4_ExitAsksThenQuits() {
 		Restart("TitleScreen");
 		FirstUser("Alice");
+		Assert.Equal("error: No is off screen\n", Run("click ExitDialog/No"));
 		Run("click Menu/Exit", "wait 1", "click ExitDialog/No", "wait 1");
 		Assert.False(Engine.QuitRequested);
 		Run("click Menu/Exit", "wait 1", "click ExitDialog/Yes", "wait 3");

@@ -52,6 +52,10 @@ public class ToolJobTests : GameTest {
 		});
 	}
 
+	static int PixelY(string shown, string card) {
+		return int.Parse(Regex.Match(shown, "/" + card + " \\(\\d+,(\\d+)\\)").Groups[1].Value);
+	}
+
 	static CardData.Cards[] Deck(SolitaireLevel level) {
 		return level.cData.m_CardSet.Cards.Select(c => c.keCardID).ToArray();
 	}
@@ -60,13 +64,18 @@ public class ToolJobTests : GameTest {
 	public void J15_LayoutToolsPlaceCardsAndCardTestFindsTheCollision() {
 		Restart("LayoutTools");
 		Run("frames 1");
+		// the pyramid points down, as set in the inspector
+		Assert.StartsWith("error: bad value", Run("set PyramidSpawner pyramidAngle sideways"));
+		Assert.Equal("", Run("set PyramidSpawner pyramidAngle down"));
 		foreach (string tool in new[] { "FanSpawner", "OvalSpawner", "PyramidSpawner", "SineSpawner", "StackSpawner", "StaggeredSpawner", "WaterfallSpawner" })
 			Assert.Equal("", Run("menu " + tool + " CreateCards"));
 		Run("frames 1");
-		// each tool placed its own group of cards
-		string[] groups = Regex.Split(Show(), "^CardGroup\\(Clone\\)$", RegexOptions.Multiline).Skip(1).ToArray();
+		// each tool placed its own group of cards, in the window
+		string[] groups = Regex.Split(Engine.Render(), "^CardGroup\\(Clone\\) \\(\\d+,\\d+\\)$", RegexOptions.Multiline).Skip(1).ToArray();
 		Assert.Equal(7, groups.Length);
-		Assert.All(groups, g => Assert.Matches("/Card \\d+\n", g));
+		Assert.All(groups, g => Assert.Matches("/Card \\d+ \\(\\d+,\\d+\\)\n", g));
+		// the pyramid's second row (from Card 5) lies below its first
+		Assert.True(PixelY(groups[2], "Card 5") < PixelY(groups[2], "Card 0"));
 		StringWriter log = new StringWriter();
 		TextWriter stderr = System.Console.Error;
 		System.Console.SetError(log);

@@ -18,6 +18,12 @@ public class VillageJobTests : GameTest {
 		return GameObject.Find(path).transform.localPosition.y;
 	}
 
+	// the shop scrolls left until the building's item is in the window
+	void ScrollTo(string item) {
+		for (int i = 0; i < 40 && !Engine.OnScreen(GameObject.Find("Game/Village/ItemBar/Shop/Grid/" + item)); i++)
+			Run("click Game/Village/ItemBar/Shop/Left", "wait 0.3");
+	}
+
 	static float Alpha(string path) {
 		return GameObject.Find(path).GetComponent<UISprite>().alpha;
 	}
@@ -51,14 +57,17 @@ public class VillageJobTests : GameTest {
 	[Fact]
 	public void J6_ABuildingThatCannotBeBoughtSaysWhyAndABoughtOneIsPaidAndShown() {
 		Profile(2, 50);
-		Run("wait 1", "click Game/Village/ItemBar/Shop/Grid/snowFamily1", "wait 1");
+		Run("wait 2");
+		ScrollTo("snowFamily1");
+		Run("click Game/Village/ItemBar/Shop/Grid/snowFamily1", "wait 1");
 		Assert.Equal(Color.red, GameObject.Find("Game/Village/Upgrade/Price").GetComponent<UILabel>().color);
 		Assert.Contains("label 'Christmas Tree\n'", Show("Game/Village/Upgrade/Requires"));
 		Assert.Null(GameObject.Find("Game/Village/Upgrade/CanBuy"));
 		Run("click Game/Village/Upgrade/CannotBuy/OK", "wait 1");
 		Assert.Equal(50, User.GetCoins());
 
-		Run("click Game/Village/ItemBar/Shop/Grid/mainTree1", "wait 1", "click Game/Village/Upgrade/CanBuy/Buy", "wait 3");
+		ScrollTo("mainTree1");
+		Run("click Game/Village/ItemBar/Shop/Grid/mainTree1", "wait 1", "click Game/Village/Upgrade/CanBuy/Buy", "wait 3", "mouse 8 8", "wait 1");
 		Assert.Equal(10, User.GetCoins());
 		Assert.Contains("label '000010'", Show("Game/Village/TopBar/Coins"));
 		Assert.Equal(1f, Alpha("Game/Village/Map/mainTree/mainTree1/Image"));

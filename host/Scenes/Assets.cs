@@ -151,7 +151,7 @@ public static partial class Scenes {
 			pyramid.CreateCards();
 			GameObject group = GameObject.Find("CardGroup(Clone)");
 			group.name = "Peak" + (char)('A' + i);
-			group.transform.position = new Vector3(-3.6f + 2.4f * i, 1.5f, 0f);
+			group.transform.position = new Vector3(-3.6f + 2.4f * i, -1.2f, 0f);
 			group.transform.parent = go.transform;
 		}
 		Object.DestroyImmediate(tool);

@@ -1,6 +1,6 @@
 // The Game scene: the village (map, shop bar, upgrade dialog, advent calendar, settings), the level controller with
 // the in-game screen (deck, top card, HUD, pause menu, settings, level end), the tutorials and the dialogs.
-// The UI is laid out in pixels under the Game root, which is scaled as NGUI's UIRoot (2 / 720) once built.
+// The UI is laid out in pixels under the Game root, which is scaled as NGUI's UIRoot once built.
 using System;
 using CyroTix;
 using I2.Loc;
@@ -87,7 +87,7 @@ public static partial class Scenes {
 
 			AddCurtains(root);
 
-			root.localScale = Vector3.one * (2f / 720f);
+			root.localScale = Vector3.one * UIScale;
 		}
 
 		static void BuildDialogs(Transform root) {
@@ -147,19 +147,19 @@ public static partial class Scenes {
 			GameObject grid = Obj("Grid", shop.transform);
 			Add<UIGrid>(grid);
 			bar.m_Scroller = Add<UICenterOnChild>(grid);
-			bar.m_LeftButton = Add<UIButton>(Button("Left", shop.transform, bar.OnScrollLeft, -600));
-			bar.m_RightButton = Add<UIButton>(Button("Right", shop.transform, bar.OnScrollRight, 600));
+			bar.m_LeftButton = Add<UIButton>(Button("Left", shop.transform, bar.OnScrollLeft, -440));
+			bar.m_RightButton = Add<UIButton>(Button("Right", shop.transform, bar.OnScrollRight, 440));
 			Localize tip = Text("Tooltip", shop.transform, 0);
-			tip.transform.localPosition = new Vector3(0, 120, 0);
+			tip.transform.localPosition = new Vector3(0, 80, 0);
 			bar.m_ToolTip = Add<PurchaseBarTooltip>(tip.gameObject);
 
 			AdventCalendarPanel panel = Add<AdventCalendarPanel>(Node("Calendar", t, 0, 800));
 			meta.calendar = panel;
 			panel.mDialog = dialog;
 			panel.gController = gc;
-			Button("Close", panel.transform, panel.DoHide, 560, 300);
+			Button("Close", panel.transform, panel.DoHide, 440, 300);
 			for (int i = 0; i < 24; i++) {
-				GameObject d = Node("Day" + (i + 1), panel.transform, -490 + i % 8 * 140, 220 - i / 8 * 200);
+				GameObject d = Node("Day" + (i + 1), panel.transform, -420 + i % 8 * 120, 220 - i / 8 * 200);
 				AdventCalendarDoor door = Add<AdventCalendarDoor>(d);
 				door.doorNumber = i;
 				door.DoorImage = Sprite("Door", d.transform, "calendarDoor" + (i + 1));
@@ -183,7 +183,7 @@ public static partial class Scenes {
 			string[] buildings = { "mainTree", "snowFamily", "elfHouses", "paths", "sweetShop", "postOffice", "bakery", "reindeerBarn", "workshop", "santaHouse" };
 			BuildingManager map = Add<BuildingManager>(Obj("Map", village));
 			for (int b = 0; b < buildings.Length; b++) {
-				BuildingController bc = Add<BuildingController>(Node(buildings[b], map.transform, -540 + 120 * b, b % 2 * 120));
+				BuildingController bc = Add<BuildingController>(Node(buildings[b], map.transform, -450 + 100 * b, b % 2 * 120));
 				bc.toolTip = Text("Tooltip", bc.transform, 0).gameObject;
 				bc.particles = Particles("Sparkle", bc.transform, false);
 				bc.buildingLevels = new GameObject[4];
@@ -231,7 +231,7 @@ public static partial class Scenes {
 			Set(ui, "screen", screen);
 
 			// the deck (click it for the next card, hover it to peek) and the top card
-			GameObject d = Node("Deck", s, -360, -430);
+			GameObject d = Node("Deck", s, -360, -280);
 			Add<BoxCollider>(d);
 			deck = Add<DeckManager>(d);
 			deck.cardSprites = new tk2dSprite[5];
@@ -242,29 +242,29 @@ public static partial class Scenes {
 			deck.endCardHighlight = Card("End", d.transform, 0);
 			ui.CardDeckPosition = d.transform;
 			Set(lc, "deckManager", deck);
-			Add<DeckCountLabel>(Label("Count", d.transform, 0, -120).gameObject).controller = lc;
-			GameObject top = Node("TopCard", s, 0, -430);
+			Add<DeckCountLabel>(Label("Count", d.transform, 0, -60).gameObject).controller = lc;
+			GameObject top = Node("TopCard", s, 0, -280);
 			Add<tk2dSprite>(top);
 			Set(lc, "topCard", Add<TopCard>(top));
-			ui.collectableCardRoot = Node("Collectables", s, 360, -430).transform;
+			ui.collectableCardRoot = Node("Collectables", s, 360, -280).transform;
 
 			// the HUD: powerups with their counters, menu, gold, level, day, run meter, toasts
-			GameObject undo = Button("Undo", s, lc.OnUndoPressed, 560, -300);
+			GameObject undo = Button("Undo", s, lc.OnUndoPressed, 440, -300);
 			Add<UndoCounterLabel>(Label("Count", undo.transform).gameObject);
-			GameObject joker = Button("Joker", s, lc.OnPowerupJokerPressed, 560, -200);
+			GameObject joker = Button("Joker", s, lc.OnPowerupJokerPressed, 440, -200);
 			Add<PowerupButtonJoker>(joker);
 			Add<JokerCounterLabel>(Label("Count", joker.transform).gameObject);
 			ui.jokerPowerupButton = joker.transform;
-			GameObject clear = Button("ClearTop", s, lc.OnPowerupClearTopCards, 560, -100);
+			GameObject clear = Button("ClearTop", s, lc.OnPowerupClearTopCards, 440, -100);
 			Set(ui, "clearTopButton", Add<PowerupButtonClearTop>(clear));
 			Add<RemoveTopCardsRemainingLabel>(Label("Count", clear.transform).gameObject);
-			GameObject turn = Button("TurnToFace", s, lc.OnTurnToFaceCards, 560, 0);
+			GameObject turn = Button("TurnToFace", s, lc.OnTurnToFaceCards, 440, 0);
 			Set(ui, "turnoverButton", Add<PowerupButtonTurnover>(turn));
 			Add<TurnToFaceRemainingLabel>(Label("Count", turn.transform).gameObject);
-			Button("Pause", s, lc.OnShowIngameMenu, 560, 320);
+			Button("Pause", s, lc.OnShowIngameMenu, 440, 320);
 			Add<LevelGoldCollectedLabel>(Label("Gold", s, 400, 320).gameObject).controller = lc;
-			Add<LevelLabel>(Label("Level", s, -560, 320).gameObject);
-			Add<DayLabel>(Label("Day", s, -400, 320).gameObject);
+			Add<LevelLabel>(Label("Level", s, -440, 320).gameObject);
+			Add<DayLabel>(Label("Day", s, -300, 320).gameObject);
 			ImageFill meter = Add<ImageFill>(Node("RunMeter", s, 0, 320));
 			meter.targetFilledSprite = Sprite("Fill", meter.transform, "runMeter");
 			Set(ui, "runMeter", meter);

@@ -1,6 +1,6 @@
 // The start-up scenes: Boot (the Databases object and the audio manager, kept across scenes), the publisher's
 // splash (click it to go on) and the title screen (profiles, settings, credits, card backs, exit).
-// The title is laid out in pixels; dialogs wait off screen and slide to the centre.
+// The title is laid out in pixels under its root, scaled as NGUI's UIRoot; dialogs wait off screen and slide to the centre.
 using System;
 using CyroTix;
 using Holoville.HOTween;
@@ -172,6 +172,7 @@ public static partial class Scenes {
 
 			Settings(root, options);
 			AddCurtains(root);
+			root.localScale = Vector3.one * UIScale;
 		}
 
 		// the settings dialog (from the right) with the credits (from below) and the card backs (from the right)

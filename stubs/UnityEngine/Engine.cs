@@ -85,24 +85,47 @@ namespace UnityEngine {
 			Application.targetFrameRate = -1;
 		}
 
-		// "<path> [what it shows]" for each active object under rootPath (or all roots); then GUI text fields and the cursor
+		// "<path> (x,y) [what it shows]" for each active object under rootPath (or all roots) that is in the window, at
+		// its pixel (from the bottom left, as Input.mousePosition); then GUI text fields and the cursor
 		public static string Render(string rootPath = null) {
 			var sb = new StringBuilder();
 			IEnumerable<GameObject> roots = rootPath == null ? objects.Where(g => g.transform.parent == null) : new[] { GameObject.Find(rootPath) };
 			foreach (GameObject r in roots) {
 				if (r == null) return null;
-				foreach (GameObject g in Tree(r)) {
-					if (!g.activeInHierarchy) continue;
-					sb.Append(Path(g));
-					foreach (Component c in g.components) { string d = c.Describe(); if (d != null) sb.Append(" [" + d + "]"); }
-					sb.AppendLine();
-				}
+				Draw(r, sb);
 			}
 			if (rootPath == null) {
 				foreach (string t in guiDrawn) sb.AppendLine("GUI.TextField '" + t + "'");
 				if (Cursor.texture != null) sb.AppendLine("cursor " + Cursor.texture.name);
 			}
 			return sb.ToString();
+		}
+		static void Draw(GameObject g, StringBuilder sb) {
+			if (!g.activeInHierarchy) return;
+			Vector3 p = ScreenPoint(g.transform.position);
+			if (OnScreen(g)) {
+				sb.Append(Path(g) + " (" + (int)Math.Round(p.x) + "," + (int)Math.Round(p.y) + ")");
+				foreach (Component c in g.components) { string d = c.Describe(); if (d != null) sb.Append(" [" + d + "]"); }
+				sb.AppendLine();
+			}
+			foreach (Transform t in g.transform) Draw(t.gameObject, sb);
+		}
+
+		// the scene's camera: orthographic, Unity's default size (5 world units from the centre to the top edge), at the origin
+		public const float CameraSize = 5f;
+		public static Vector3 ScreenPoint(Vector3 world) {
+			float unit = Screen.height / (2 * CameraSize);
+			return new Vector3(Screen.width / 2f + world.x * unit, Screen.height / 2f + world.y * unit, 0);
+		}
+		// the object is inside the window (its parent may be outside: a scrolled grid with its centred items)
+		public static bool OnScreen(GameObject g) {
+			Vector3 p = ScreenPoint(g.transform.position);
+			return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
+		}
+
+		// a message to every active script, as the player sends OnApplicationPause
+		public static void SendToAll(string message, object arg) {
+			foreach (GameObject g in objects.Where(g => g.activeInHierarchy).ToList()) Send(g, message, arg);
 		}
 		static string Path(GameObject g) { Transform p = g.transform.parent; return p == null ? g.name : Path(p.gameObject) + "/" + g.name; }
 
