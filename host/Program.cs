@@ -113,7 +113,7 @@ public static class HostLoop {
 				try {
 					f.SetValue(m, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, arg) : Convert.ChangeType(arg, f.FieldType, CultureInfo.InvariantCulture));
 				} catch (Exception e) when (e is ArgumentException || e is InvalidCastException || e is OverflowException) {
-					return "error: bad value '" + arg + "' for " + name + "\n";
+					return "error: bad value " + arg + "\n";
 				}
 				return "";
 			}

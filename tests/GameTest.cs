@@ -46,7 +46,7 @@ public abstract class GameTest : IDisposable {
 		return output;
 	}
 
-	// what is on screen, without the objects' pixel positions
+	// what is on screen, without positions
 	protected string Show(string path = null) {
 		return Regex.Replace(Engine.Render(path) ?? "", @" \(\d+,\d+\)", "");
 	}

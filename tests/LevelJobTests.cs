@@ -213,7 +213,7 @@ public class LevelJobTests : GameTest {
 		}
 	}
 
-	// snowFamily4 unlocks the last card back, 4
+	// snowFamily4 unlocks the last card back
 	[Fact]
 	public void J3_InGameSettingsSlideInWhilePausedAndChangeTheCardBacks() {
 		Player(1, "snowFamily4");

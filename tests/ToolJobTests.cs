@@ -52,10 +52,6 @@ public class ToolJobTests : GameTest {
 		});
 	}
 
-	static int PixelY(string shown, string card) {
-		return int.Parse(Regex.Match(shown, "/" + card + " \\(\\d+,(\\d+)\\)").Groups[1].Value);
-	}
-
 	static CardData.Cards[] Deck(SolitaireLevel level) {
 		return level.cData.m_CardSet.Cards.Select(c => c.keCardID).ToArray();
 	}
@@ -70,12 +66,13 @@ public class ToolJobTests : GameTest {
 		foreach (string tool in new[] { "FanSpawner", "OvalSpawner", "PyramidSpawner", "SineSpawner", "StackSpawner", "StaggeredSpawner", "WaterfallSpawner" })
 			Assert.Equal("", Run("menu " + tool + " CreateCards"));
 		Run("frames 1");
-		// each tool placed its own group of cards, in the window
+		// each tool placed its own group of cards
 		string[] groups = Regex.Split(Engine.Render(), "^CardGroup\\(Clone\\) \\(\\d+,\\d+\\)$", RegexOptions.Multiline).Skip(1).ToArray();
 		Assert.Equal(7, groups.Length);
 		Assert.All(groups, g => Assert.Matches("/Card \\d+ \\(\\d+,\\d+\\)\n", g));
-		// the pyramid's second row (from Card 5) lies below its first
-		Assert.True(PixelY(groups[2], "Card 5") < PixelY(groups[2], "Card 0"));
+		// the pyramid's second row lies below its first
+		Assert.Contains("/Card 0 (640,360)\n", groups[2]);
+		Assert.Contains("/Card 5 (651,353)\n", groups[2]);
 		StringWriter log = new StringWriter();
 		TextWriter stderr = System.Console.Error;
 		System.Console.SetError(log);

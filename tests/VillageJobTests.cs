@@ -18,7 +18,7 @@ public class VillageJobTests : GameTest {
 		return GameObject.Find(path).transform.localPosition.y;
 	}
 
-	// the shop scrolls left until the building's item is in the window
+	// scroll the shop left to the item
 	void ScrollTo(string item) {
 		for (int i = 0; i < 40 && !Engine.OnScreen(GameObject.Find("Game/Village/ItemBar/Shop/Grid/" + item)); i++)
 			Run("click Game/Village/ItemBar/Shop/Left", "wait 0.3");

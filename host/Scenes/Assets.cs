@@ -8,7 +8,6 @@ public static partial class Scenes {
 	public static CollectedCard CollectedCardPrefab;
 	public static GameObject TurnoverCardPrefab;
 	public static ParticleEffectRunner SnowParticles, IceParticles, HollyParticles, PadlockParticles;
-	public static GameObject SnowflakeExplosion;
 	public static LabelToast ToastPrefab;
 	public static BonusProjectileMover BonusProjectilePrefab;
 	// the CardBrush's prefabs: a card's place in a layout and the group the spawners put them in
@@ -41,9 +40,7 @@ public static partial class Scenes {
 		IceParticles = Particles("IceParticles", "iceParticle");
 		HollyParticles = Particles("HollyParticles", "hollyParticle");
 		PadlockParticles = Particles("PadlockParticles", "padlockParticle");
-		SnowflakeExplosion = Engine.Prefab("SnowflakeExplosion");
-		Add<ParticleSystem>(SnowflakeExplosion);
-		Engine.RegisterAsset("ParticleSystems/SnowflakeExplosion", SnowflakeExplosion);
+		Engine.RegisterAsset("ParticleSystems/SnowflakeExplosion", Add<ParticleSystem>(Engine.Prefab("SnowflakeExplosion")).gameObject);
 
 		GameObject toast = Engine.Prefab("Toast");
 		Add<UILabel>(toast);

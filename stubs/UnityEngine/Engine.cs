@@ -85,8 +85,8 @@ namespace UnityEngine {
 			Application.targetFrameRate = -1;
 		}
 
-		// "<path> (x,y) [what it shows]" for each active object under rootPath (or all roots) that is in the window, at
-		// its pixel (from the bottom left, as Input.mousePosition); then GUI text fields and the cursor
+		// "<path> (x,y) [what it shows]" for each active object in the window under rootPath (or all roots), at its pixel
+		// (from the bottom left); then GUI text fields and the cursor
 		public static string Render(string rootPath = null) {
 			var sb = new StringBuilder();
 			IEnumerable<GameObject> roots = rootPath == null ? objects.Where(g => g.transform.parent == null) : new[] { GameObject.Find(rootPath) };
@@ -102,8 +102,8 @@ namespace UnityEngine {
 		}
 		static void Draw(GameObject g, StringBuilder sb) {
 			if (!g.activeInHierarchy) return;
-			Vector3 p = ScreenPoint(g.transform.position);
 			if (OnScreen(g)) {
+				Vector3 p = ScreenPoint(g.transform.position);
 				sb.Append(Path(g) + " (" + (int)Math.Round(p.x) + "," + (int)Math.Round(p.y) + ")");
 				foreach (Component c in g.components) { string d = c.Describe(); if (d != null) sb.Append(" [" + d + "]"); }
 				sb.AppendLine();
@@ -117,7 +117,7 @@ namespace UnityEngine {
 			float unit = Screen.height / (2 * CameraSize);
 			return new Vector3(Screen.width / 2f + world.x * unit, Screen.height / 2f + world.y * unit, 0);
 		}
-		// the object is inside the window (its parent may be outside: a scrolled grid with its centred items)
+		// in the window (its parent may not be: a scrolled grid)
 		public static bool OnScreen(GameObject g) {
 			Vector3 p = ScreenPoint(g.transform.position);
 			return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
