@@ -23,7 +23,9 @@ public class TitleJobTests : GameTest {
 		Assert.Equal(0.4f, SoundManager.musicVolume);
 		Assert.True(Screen.fullScreen);
 		Assert.Contains("Splash/Logo", Show("Splash"));
-		Run("wait 2", "click Splash", "wait 3");
+		Run("wait 2.5");
+		Assert.Contains("Splash/Card (960,450)", Engine.Render("Splash"));
+		Run("click Splash", "wait 3");
 		Assert.NotNull(GameObject.Find("TitleScreen/Menu/Play"));
 		Assert.NotNull(GameObject.Find("Databases"));
 	}

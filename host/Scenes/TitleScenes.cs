@@ -67,6 +67,7 @@ public static partial class Scenes {
 			Set(fade, "pyzaz", pyzaz);
 
 			AddCurtains(t);
+			t.localScale = Vector3.one * UIScale;
 		}
 
 		public static void Build() {
