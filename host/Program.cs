@@ -49,7 +49,7 @@ public static class HostLoop {
 					return Act(verb, go, rest);
 				default: return "error: unknown command " + verb + "\n";
 			}
-		} catch (FormatException) {
+		} catch (Exception e) when (e is FormatException || e is OverflowException) {
 			return "error: bad value in '" + command.Trim() + "'\n";
 		}
 		return "";
