@@ -26,7 +26,7 @@ public class BeginSceneTween : MonoBehaviour
 
     public void RunTween(TWEENFROM _tweenDir, bool isTweenIn, bool _isWorldSpace)
     {
-        StartCoroutine(DoTween(_tweenDir, isTweenIn, isWorldSpace, false)); 
+        StartCoroutine(DoTween(_tweenDir, isTweenIn, _isWorldSpace, false)); 
     }
 
     IEnumerator DoTween(TWEENFROM _tweenDir, bool _tweenIn, bool _isWorldSpace, bool _useObjectTransform = false)
@@ -39,9 +39,9 @@ public class BeginSceneTween : MonoBehaviour
             localStartPos = transform.localPosition;
         }
 
-        if (tweenIn)
+        if (_tweenIn)
         {
-            In(_tweenDir, _isWorldSpace, useObjectTransform);
+            In(_tweenDir, _isWorldSpace, _useObjectTransform);
         }
 
         else
@@ -54,7 +54,7 @@ public class BeginSceneTween : MonoBehaviour
     void In(TWEENFROM _tweenDir, bool _isWorldSpace, bool _useObjectTransform)
     {
         Vector3 newPos = Vector3.zero;
-        string propPosString = (isWorldSpace) ? "position" : "localPosition";
+        string propPosString = (_isWorldSpace) ? "position" : "localPosition";
 
         if (_useObjectTransform)
         {
@@ -104,8 +104,8 @@ public class BeginSceneTween : MonoBehaviour
     void Out(TWEENFROM _tweenDir, bool _isWorldSpace)
     {
        
-        string propPosString = (isWorldSpace) ? "position" : "localPosition";
-        Vector3 newPos = ((isWorldSpace) ? transform.position: transform.localPosition);
+        string propPosString = (_isWorldSpace) ? "position" : "localPosition";
+        Vector3 newPos = ((_isWorldSpace) ? transform.position: transform.localPosition);
         switch (_tweenDir)
         {
             case TWEENFROM.BOTTOM:
@@ -127,6 +127,8 @@ public class BeginSceneTween : MonoBehaviour
             default:
                 break;
         }
+
+        HOTween.To (transform, tweenDuration, new TweenParms().Prop(propPosString, newPos).Ease(m_easyType));
     }
 
     void Start()

@@ -33,7 +33,7 @@ public class BonusProjectileMover : MonoBehaviour {
 
 		float distance = Mathf.Abs(Vector3.Distance(transform.position, position1));
 
-		transform.rotation = Quaternion.LookRotation(position1);
+		transform.rotation = Quaternion.LookRotation(position1 - transform.position);
 		
 		HOTween.To(transform, distance/distancePerSecond, 
 		           new TweenParms().Prop("position", position1)
@@ -47,7 +47,7 @@ public class BonusProjectileMover : MonoBehaviour {
 		
 		float distance = Mathf.Abs(Vector3.Distance(transform.position, position1));
 		
-		transform.rotation = Quaternion.LookRotation(position1);
+		transform.rotation = Quaternion.LookRotation(position1 - transform.position);
 		
 		HOTween.To(transform, distance/distancePerSecond, 
 		           new TweenParms().Prop("position", position1)
@@ -59,7 +59,7 @@ public class BonusProjectileMover : MonoBehaviour {
 	{
 		float distance = Mathf.Abs(Vector3.Distance(transform.position, finalTargetPos));
 		
-		transform.rotation = Quaternion.LookRotation(finalTargetPos);
+		transform.rotation = Quaternion.LookRotation(finalTargetPos - transform.position);
 		
 		HOTween.To(transform, distance/distancePerSecond, 
 		           new TweenParms().Prop("position", finalTargetPos)

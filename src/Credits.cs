@@ -5,6 +5,7 @@ public class Credits : MonoBehaviour {
 	public Vector3 startPos;
 	[SerializeField] private GameObject list;
 	[SerializeField] private float creditsScrollTime = 60.0f;
+	private Tweener scroll;
 	// Use this for initialization
 	void Start () {
 		startPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
@@ -22,6 +23,7 @@ public class Credits : MonoBehaviour {
 	
 	public void doShow()
 	{
+		if (scroll != null) scroll.Kill();
 		list.transform.localPosition = new Vector3(0, -340, 0);
 		transform.position = startPos;
 		HOTween.To (this.transform, 0.6f,
@@ -34,7 +36,7 @@ public class Credits : MonoBehaviour {
 
 	void StartCreditsScroll()
 	{
-		HOTween.To(list.transform, creditsScrollTime, new TweenParms()
+		scroll = HOTween.To(list.transform, creditsScrollTime, new TweenParms()
 		          .Prop("localPosition", new Vector3(0,1094.423f,0))
 		          .Ease (EaseType.Linear).UpdateType(UpdateType.TimeScaleIndependentUpdate));
 	}

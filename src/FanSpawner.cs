@@ -19,11 +19,11 @@ public class FanSpawner : MonoBehaviour
 		GameObject group = UnityEngine.Object.Instantiate(brush.cardGroupPrefab) as GameObject;
 		int z = cardCount * 2;
 		int cardIndex = 0;
+		group.transform.localPosition += new Vector3(0f, 0f, 1f / (float)this.splitTo * (float)groupId);
 		for (int i = 0; i < cardCount; i++)
 		{
 			GameObject cardRoot = new GameObject("CardRoot" + cardIndex);
 			GameObject card = UnityEngine.Object.Instantiate(brush.cardPrefab) as GameObject;
-			group.transform.localPosition += new Vector3(0f, 0f, 1f / (float)this.splitTo * (float)groupId);
 			cardRoot.transform.parent = group.transform;
 			card.transform.parent = cardRoot.transform;
 			card.name = "Card " + cardIndex;
@@ -49,7 +49,7 @@ public class FanSpawner : MonoBehaviour
 	{
 		for (int i = 1; i <= this.splitTo; i++)
 		{
-			this.CreateStack(Mathf.Lerp((float)this.startAngle, (float)this.endAngle, (float)(i - 1) / (float)this.splitTo), Mathf.Lerp((float)this.startAngle, (float)this.endAngle, (float)i / (float)this.splitTo), this.cards / this.splitTo, i);
+			this.CreateStack(Mathf.Lerp((float)this.startAngle, (float)this.endAngle, (float)(i - 1) / (float)this.splitTo), Mathf.Lerp((float)this.startAngle, (float)this.endAngle, (float)i / (float)this.splitTo), this.cards * i / this.splitTo - this.cards * (i - 1) / this.splitTo, i);
 		}
 	}
 

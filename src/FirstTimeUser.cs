@@ -51,7 +51,7 @@ public class FirstTimeUser : MonoBehaviour {
 			}
 			else
 			{
-				inputText.value = "Name already exists...";
+				inputText.GetComponentInChildren<UILabel>().text = "Name already exists...";
 			}
 		}
 		else

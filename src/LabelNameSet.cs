@@ -43,7 +43,7 @@ public class LabelNameSet : MonoBehaviour {
 		yield return new WaitForSeconds(0.3f);
 		if (!startPos.HasValue)
 		{
-			startPos = transform.position;
+			startPos = transform.localPosition;
 		}
 		Vector3 targetPos = (shouldTweenIn || !startPos.HasValue) ? Vector3.zero : startPos.Value;
 		Holoville.HOTween.HOTween.To(transform, 0.3f, new Holoville.HOTween.TweenParms()

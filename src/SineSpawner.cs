@@ -13,7 +13,7 @@ public class SineSpawner : MonoBehaviour
 
 	private Quaternion getCardRot(float sAngle, float eAngle, int tCards, int cardNr, int currZ)
 	{
-		float progress = (float)cardNr / (float)this.cards;
+		float progress = (float)cardNr / (float)tCards;
 		float angle = Mathf.Lerp(sAngle, eAngle, progress);
 		float sine = Mathf.Sin(angle * 0.017453292f);
 		return Quaternion.Euler(0f, 0f, (sine <= 0f) ? angle : (-angle));
@@ -45,7 +45,7 @@ public class SineSpawner : MonoBehaviour
 		{
 			float sAngle = Mathf.Lerp((float)this.startAngle, (float)this.endAngle, (float)(i - 1) / (float)this.splitTo);
 			float eAngle = Mathf.Lerp((float)this.startAngle, (float)this.endAngle, (float)i / (float)this.splitTo);
-			this.CreateStack(sAngle, eAngle, this.cards / this.splitTo, i);
+			this.CreateStack(sAngle, eAngle, this.cards * i / this.splitTo - this.cards * (i - 1) / this.splitTo, i);
 		}
 	}
 

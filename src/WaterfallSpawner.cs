@@ -31,7 +31,7 @@ public class WaterfallSpawner : MonoBehaviour
 	{
 		for (int i = 1; i <= this.splitTo; i++)
 		{
-			this.CreateStack(Mathf.Lerp((float)this.startAngle, (float)this.endAngle, (float)(i - 1) / (float)this.splitTo), Mathf.Lerp((float)this.startAngle, (float)this.endAngle, (float)i / (float)this.splitTo), this.cards / this.splitTo, i);
+			this.CreateStack(Mathf.Lerp((float)this.startAngle, (float)this.endAngle, (float)(i - 1) / (float)this.splitTo), Mathf.Lerp((float)this.startAngle, (float)this.endAngle, (float)i / (float)this.splitTo), this.cards * i / this.splitTo - this.cards * (i - 1) / this.splitTo, i);
 		}
 	}
 

@@ -138,6 +138,8 @@ public class LevelJobTests : GameTest {
 		Assert.Contains("quit the current level", Show("Game/Dialog"));
 		Run("click Game/Dialog/Yes", "wait 6");
 		Assert.Equal("", Show(S));
+		// the collectable cards' root is the level's, and the earlier levels' went with them
+		Assert.Equal(Level.transform, GameObject.Find("New Game Object").transform.parent);
 		Assert.Contains("Game/Village/Play", Show("Game/Village"));
 		Assert.Equal(5, user.GetCurrentLevel());
 	}

@@ -28,6 +28,9 @@ public class TitleJobTests : GameTest {
 		Run("click Splash", "wait 3");
 		Assert.NotNull(GameObject.Find("TitleScreen/Menu/Play"));
 		Assert.NotNull(GameObject.Find("Databases"));
+		// asked to, the menu slides out below the window
+		GameObject.Find("TitleScreen/Menu").GetComponent<BeginSceneTween>().RunTween(BeginSceneTween.TWEENFROM.BOTTOM, false, false);
+		Assert.Equal("error: Play is off screen\n", Run("wait 1", "click Menu/Play"));
 	}
 
 	[Fact]

@@ -28,13 +28,7 @@ public class ToolJobTests : GameTest {
 
 	[Fact]
 	public void J14_SeedsGeneratorWritesSeedsAndTheGameDealsFromTheShippedOnes() {
-		File.WriteAllText("config.json", "{ \"min\": 0, \"max\": 2, \"bmin\": 0.7, \"bmax\": 1.15, \"bmod\": 0.3, \"seeds\": 3, \"useMissingSeedsFile\": false, \"earlyExitTrashold\": 200 }");
-		try {
-			Restart("SeedsGenerator");
-			Run("frames 600");
-		} finally {
-			File.Delete("config.json");
-		}
+		Generate("{ \"min\": 0, \"max\": 2, \"bmin\": 0.7, \"bmax\": 1.15, \"bmod\": 0.3, \"seeds\": 3, \"useMissingSeedsFile\": false, \"earlyExitTrashold\": 200 }");
 		string written = Path.Combine(dataPath, "Seed_Tutorial(Clone).json");
 		Assert.Equal(3, JArray.Parse(File.ReadAllText(written)).Count);
 		Assert.False(File.Exists(Path.Combine(dataPath, "Seed_Holly(Clone).json")));
@@ -50,6 +44,20 @@ public class ToolJobTests : GameTest {
 			level.PrepareLevel(Vector3.zero, null, null, new GameCardRun(), null, null, null, null, null, false, seed);
 			return Deck(level).SequenceEqual(deck);
 		});
+
+		// bounds no seed can meet: the level is skipped, listed by its name
+		Generate("{ \"min\": 0, \"max\": 1, \"bmin\": 5, \"bmax\": 6, \"bmod\": 0, \"seeds\": 3, \"useMissingSeedsFile\": false, \"earlyExitTrashold\": 3 }");
+		Assert.Equal("Tutorial\n", File.ReadAllText(Path.Combine(dataPath, "SkippedLevels.json")));
+	}
+
+	void Generate(string config) {
+		File.WriteAllText("config.json", config);
+		try {
+			Restart("SeedsGenerator");
+			Run("frames 600");
+		} finally {
+			File.Delete("config.json");
+		}
 	}
 
 	static CardData.Cards[] Deck(SolitaireLevel level) {
@@ -82,5 +90,10 @@ public class ToolJobTests : GameTest {
 			System.Console.SetError(stderr);
 		}
 		Assert.Contains("They Collide", log.ToString());
+
+		// split in two, each stack's cards turn through their own half of the curve
+		Restart("LayoutTools");
+		Run("frames 1", "set SineSpawner splitTo 2", "set SineSpawner rotateCards true", "menu SineSpawner CreateCards");
+		Assert.Equal(270f, GameObject.Find("CardGroup(Clone)/Card 2").transform.localEulerAngles.z, 1);
 	}
 }

@@ -149,7 +149,7 @@ namespace CyroTix {
 				yield return StartCoroutine(runLevel(cLevelPrefab));
 
 				count++;
-				if(count > endAt) { break; }
+				if(count >= endAt) { break; }
 
 			}
 

@@ -193,7 +193,7 @@ namespace CyroTix {
 					message = File.ReadAllText(skippedLevelsFileName);
 				}
 
-				message = message + lvlName + "\n";
+				message = message + cLevel.name + "\n";
 				SaveToFile(message, skippedLevelsFileName);
 			}
 		}

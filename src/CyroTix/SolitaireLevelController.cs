@@ -228,7 +228,7 @@ namespace CyroTix
 			if(m_IngameLevel != null) m_IngameLevel.isPaused = false;
 			Time.timeScale = 1;
 			if(m_IngameLevel != null) {
-				UnityEngine.Object.Destroy(m_IngameLevel);
+				UnityEngine.Object.Destroy(m_IngameLevel.gameObject);
 				m_IngameLevel = null;
 			}
 		}

@@ -390,11 +390,11 @@ namespace CyroTix
 			if(!validMove (card))
 				return false;
 
+			StoreLevelState();
 			if (card.ice) {
 				CollectIce();
 			}
 
-			StoreLevelState();
 			currentCardRun.AddCardToRun();
 			if (!isReplayingLevel) goldCollected ++;
 			else replayedGoldCollected ++;
@@ -441,6 +441,7 @@ namespace CyroTix
 			nCollectableRoot.transform.position = controller.UserInterface.collectableCardRoot.position;
 			nCollectableRoot.transform.localScale = Vector3.one;
 			nCollectableRoot.transform.rotation = Quaternion.identity;
+			nCollectableRoot.transform.parent = level.transform;
 
 			foreach(CardData.Cards cardId in HudPowerups.GetCollectedCards()) {
 				m_CollectableCards.Add(createCollectableCard(cardId, level, controller.cardPrefab, nCollectableRoot.transform));
