@@ -1,0 +1,11 @@
+namespace CyroTix{
+	
+	
+	public class JokerPowerup {
+		
+	}
+	
+	public class ClearTopCardsPowerup {
+		
+	}
+}
