@@ -1,4 +1,4 @@
-// J9-J12 and J3's in-game settings: levels played through the host's Game scene as a player plays them.
+// Levels and the in-game settings, played through the host's Game scene as a player plays them.
 // Level 1 (Tutorial) deals fixed cards: first deck card d4; s5-s8 PeakA Card 6-9, s9 h8 c7 d6 PeakB Card 6-9, h5 c4 d3 h2 PeakC, sA PeakA Card 3.
 using CyroTix;
 using UnityEngine;
@@ -38,7 +38,7 @@ public class LevelJobTests : GameTest {
 	}
 
 	[Fact]
-	public void J9_MatchingCardsGoOnTopRunsPayGoldAndAnEmptyDeckEndsTheLevelWithItsStats() {
+	public void MatchingCardsGoOnTopRunsPayGoldAndAnEmptyDeckEndsTheLevelWithItsStats() {
 		Player(1);
 		Play();
 		Assert.Contains("TopCard [sprite d4]", Show(S + "TopCard"));
@@ -74,7 +74,7 @@ public class LevelJobTests : GameTest {
 
 	// mainTree1: an undo; elfHouses1, bakery1, santaHouse1: a joker, a clear top, a turn to face
 	[Fact]
-	public void J10_UndoAndPowerupsWorkWhileTheirChargesLast() {
+	public void UndoAndPowerupsWorkWhileTheirChargesLast() {
 		Player(1, "mainTree1", "elfHouses1", "bakery1", "santaHouse1");
 		Play();
 		Click("PeakA/Card 6");
@@ -104,7 +104,7 @@ public class LevelJobTests : GameTest {
 
 	// levels 1 and 2 already played: the deck's scores, Next, back to the village after the 4th level, quit
 	[Fact]
-	public void J11_LevelEndShowsTheDeckThenNextLevelThenTheVillageAndQuitAsksFirst() {
+	public void LevelEndShowsTheDeckThenNextLevelThenTheVillageAndQuitAsksFirst() {
 		Player(1, "mainTree1");
 		user.SetLevelStats(5, 12, 3, 15);
 		user.SetLevelStats(6, 14, 2, 28);
@@ -187,7 +187,7 @@ public class LevelJobTests : GameTest {
 	}
 
 	[Fact]
-	public void J12_TutorialArrowsFollowTheFirstLevelAndHelpComesBeforeLevels3_6_13() {
+	public void TutorialArrowsFollowTheFirstLevelAndHelpComesBeforeLevels3_6_13() {
 		Player(1);
 		Play();
 		string arrows = "Game/Tutorials/Level1/Arrows";
@@ -217,7 +217,7 @@ public class LevelJobTests : GameTest {
 
 	// snowFamily4 unlocks the last card back
 	[Fact]
-	public void J3_InGameSettingsSlideInWhilePausedAndChangeTheCardBacks() {
+	public void InGameSettingsSlideInWhilePausedAndChangeTheCardBacks() {
 		Player(1, "snowFamily4");
 		Play();
 		Transform settings = GameObject.Find(S + "Fader/Settings").transform;

@@ -2,14 +2,14 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J16: effects with cooldowns and pitch variation, music volumes, pause when the application pauses.
+// Sound: effects with cooldowns and pitch variation, music volumes, pause when the application pauses.
 public class SoundJobTests : GameTest {
 	int Played(string effect) {
 		return SoundManager.effectsPlayed.Count(e => e.clip == effect);
 	}
 
 	[Fact]
-	public void J16_EffectsWaitOutTheirCooldownAndPauseFollowsTheApplication() {
+	public void EffectsWaitOutTheirCooldownAndPauseFollowsTheApplication() {
 		Restart("Boot");
 		Run("wait 3");
 		Assert.Equal(1f, Time.timeScale);

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J1-J4: start-up, profiles, settings and exit, played from the host's Boot and TitleScreen scenes.
+// Start-up, profiles, settings and exit, played from the host's Boot and TitleScreen scenes.
 public class TitleJobTests : GameTest {
 	PlayerManager Players { get { return Databases.instance.playerManager; } }
 
@@ -11,7 +11,7 @@ public class TitleJobTests : GameTest {
 	}
 
 	[Fact]
-	public void J1_StartUpAppliesSavedSettingsThenSplashLeadsToTitle() {
+	public void StartUpAppliesSavedSettingsThenSplashLeadsToTitle() {
 		Restart("Boot");
 		Run("frames 1");
 		Databases.instance.Settings.Settings.MusicVolume = 0.4f;
@@ -34,7 +34,7 @@ public class TitleJobTests : GameTest {
 	}
 
 	[Fact]
-	public void J2_ProfilesRefuseEmptyAndTakenNamesAndAreKeptAcrossRuns() {
+	public void ProfilesRefuseEmptyAndTakenNamesAndAreKeptAcrossRuns() {
 		Restart("TitleScreen");
 		Run("wait 2", "click FirstUser/OK", "wait 1");
 		Assert.Equal(0, Players.GetUserCount());
@@ -57,7 +57,7 @@ public class TitleJobTests : GameTest {
 	}
 
 	[Fact]
-	public void J2_DoneNeedsOneUser() {
+	public void DoneNeedsOneUser() {
 		Restart("TitleScreen");
 		FirstUser("Alice");
 		Run("click NameBar/Change", "wait 1", "click EditUser/Delete", "wait 1", "click DeleteDialog/OK", "wait 1", "click EditUser/Done", "wait 1");
@@ -66,7 +66,7 @@ public class TitleJobTests : GameTest {
 	}
 
 	[Fact]
-	public void J3_SettingsAreAppliedAndSaved() {
+	public void SettingsAreAppliedAndSaved() {
 		Restart("TitleScreen");
 		FirstUser("Alice");
 		Run("click Menu/Options", "wait 1", "set Settings/Music 0.3", "set Settings/Sound 0.6", "set Settings/Cursor on", "set Settings/FullScreen on", "frames 1");
@@ -85,7 +85,7 @@ public class TitleJobTests : GameTest {
 	}
 
 	[Fact]
-	public void J3_CardBacksNeedTheSnowFamily() {
+	public void CardBacksNeedTheSnowFamily() {
 		Restart("TitleScreen");
 		FirstUser("Alice");
 		Run("click Menu/Options", "wait 1", "click Settings/Cards", "wait 1");
@@ -93,7 +93,7 @@ public class TitleJobTests : GameTest {
 	}
 
 	[Fact]
-	public void J4_ExitAsksThenQuits() {
+	public void ExitAsksThenQuits() {
 		Restart("TitleScreen");
 		FirstUser("Alice");
 		Assert.Equal("error: No is off screen\n", Run("click ExitDialog/No"));

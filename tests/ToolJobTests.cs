@@ -6,10 +6,10 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// J13-J15: the designers' tools, run from the host's AIRun, SeedsGenerator and LayoutTools scenes.
+// The designers' tools, run from the host's AIRun, SeedsGenerator and LayoutTools scenes.
 public class ToolJobTests : GameTest {
 	[Fact]
-	public void J13_AIRunPlaysEveryLevelAHundredTimesAndWritesItsStatsOrOnlyTheMissingSeedsLevels() {
+	public void AIRunPlaysEveryLevelAHundredTimesAndWritesItsStatsOrOnlyTheMissingSeedsLevels() {
 		Restart("AIRun");
 		Run("frames 600");
 		JObject log = JObject.Parse(File.ReadAllText(Path.Combine(dataPath, "AIRunLevelData.txt")));
@@ -27,7 +27,7 @@ public class ToolJobTests : GameTest {
 	}
 
 	[Fact]
-	public void J14_SeedsGeneratorWritesSeedsAndTheGameDealsFromTheShippedOnes() {
+	public void SeedsGeneratorWritesSeedsAndTheGameDealsFromTheShippedOnes() {
 		Generate("{ \"min\": 0, \"max\": 2, \"bmin\": 0.7, \"bmax\": 1.15, \"bmod\": 0.3, \"seeds\": 3, \"useMissingSeedsFile\": false, \"earlyExitTrashold\": 200 }");
 		string written = Path.Combine(dataPath, "Seed_Tutorial(Clone).json");
 		Assert.Equal(3, JArray.Parse(File.ReadAllText(written)).Count);
@@ -65,7 +65,7 @@ public class ToolJobTests : GameTest {
 	}
 
 	[Fact]
-	public void J15_LayoutToolsPlaceCardsAndCardTestFindsTheCollision() {
+	public void LayoutToolsPlaceCardsAndCardTestFindsTheCollision() {
 		Restart("LayoutTools");
 		Run("frames 1");
 		// the pyramid points down, as set in the inspector

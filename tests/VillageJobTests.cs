@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J5-J8: the village, its shop, the advent calendar and the start of a deck, played in the host's Game scene.
+// The village, its shop, the advent calendar and the start of a deck, played in the host's Game scene.
 public class VillageJobTests : GameTest {
 	PlayerData User { get { return Databases.instance.playerManager.CurrentUser; } }
 
@@ -29,7 +29,7 @@ public class VillageJobTests : GameTest {
 	}
 
 	[Fact]
-	public void J5_VillageShowsDayAndCoinsAndTheBarsFollowTheMouse() {
+	public void VillageShowsDayAndCoinsAndTheBarsFollowTheMouse() {
 		Profile(10, 123);
 		Run("wait 2");
 		Assert.Contains("label 'Day 2 - Morning'", Show("Game/Village/TopBar/Day"));
@@ -55,7 +55,7 @@ public class VillageJobTests : GameTest {
 	}
 
 	[Fact]
-	public void J6_ABuildingThatCannotBeBoughtSaysWhyAndABoughtOneIsPaidAndShown() {
+	public void ABuildingThatCannotBeBoughtSaysWhyAndABoughtOneIsPaidAndShown() {
 		Profile(2, 50);
 		Run("wait 2");
 		ScrollTo("snowFamily1");
@@ -76,7 +76,7 @@ public class VillageJobTests : GameTest {
 	}
 
 	[Fact]
-	public void J7_CalendarOpensTheFirstDoorThenEachNewDaysAndReplaysADay() {
+	public void CalendarOpensTheFirstDoorThenEachNewDaysAndReplaysADay() {
 		Restart("Game");
 		Run("wait 4");
 		Assert.Equal(0, User.GetAdventLevel());
@@ -107,7 +107,7 @@ public class VillageJobTests : GameTest {
 	}
 
 	[Fact]
-	public void J8_PlayNeedsTheTreeAtLevel5AndOffersToRestartAPartPlayedDeck() {
+	public void PlayNeedsTheTreeAtLevel5AndOffersToRestartAPartPlayedDeck() {
 		Profile(5, 0);
 		Run("wait 3", "click Game/Character/Message/OK", "wait 1", "click Game/Village/Play", "wait 2");
 		Assert.StartsWith("We should buy the Christmas Tree", GameObject.Find("Game/Character/Message/Text").GetComponent<UILabel>().text);
