@@ -37,8 +37,8 @@ public class AddNewUser : MonoBehaviour
         SoundManager.PlaySFX("undo");
 
         //If the user's name exists
-        string temp = inputBox.value;
-        if (temp!=null && m_PlayerManager.UserExists(temp))
+        string userName = inputBox.value;
+        if (userName!=null && m_PlayerManager.UserExists(userName))
         {
             //Display error.
             SetUserMessage("Username already exists");
@@ -47,13 +47,13 @@ public class AddNewUser : MonoBehaviour
         }
         
         //If the user entered a name
-        else if (!string.IsNullOrEmpty(temp))
+        else if (!string.IsNullOrEmpty(userName))
         {
-            m_PlayerManager.AddNewUser(temp);
-            m_PlayerManager.SwitchToUser(temp);
+            m_PlayerManager.AddNewUser(userName);
+            m_PlayerManager.SwitchToUser(userName);
             bottomBar.ChangeUserName();
             gameObject.SetActive(false);
-            userList.AddUser(temp);
+            userList.AddUser(userName);
             userList.HideDialog();
             ScreenFader sf = NGUITools.FindInParents<ScreenFader>(gameObject);
             m_PlayerManager.CurrentUser.IsTimed = false;
@@ -61,11 +61,11 @@ public class AddNewUser : MonoBehaviour
         }
         else
         {
-            TweenColor temp2 = inputBox.GetComponent<TweenColor>();
-            if (temp2 != null)
+            TweenColor inputTween = inputBox.GetComponent<TweenColor>();
+            if (inputTween != null)
             {
-                temp2.ResetToBeginning();
-                temp2.enabled = true;
+                inputTween.ResetToBeginning();
+                inputTween.enabled = true;
             }
         }
     }

@@ -4,12 +4,12 @@ public class DayLabel : MonoBehaviour
 {
 	private Databases databases;
 	private PlayerData player;
-	private UILabel text;
+	private UILabel label;
 
 	private void Start()
 	{
 		player = GameObject.Find("Databases").GetComponent<Databases>().playerManager.CurrentUser;
-		text = GetComponent<UILabel>();
+		label = GetComponent<UILabel>();
 	}
 
 	private void Update()
@@ -22,6 +22,6 @@ public class DayLabel : MonoBehaviour
 		else
 			time = " - Evening";
 
-		text.text = "Day " + currentDay + time;
+		label.text = "Day " + currentDay + time;
 	}
 }

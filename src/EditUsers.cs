@@ -59,17 +59,17 @@ public class EditUsers : MonoBehaviour
 
     public GameObject AddUser(string userName)
     {
-        GameObject UserLabel = (GameObject)Instantiate(instantiateUser);
-        UserLabel.transform.parent = scrollPanel.transform;
-        UserLabel.transform.localScale = new Vector3(1, 1, 1);
-        UserLabel.transform.localPosition = new Vector3(0, -UserLabel.GetComponent<UILabel>().height * totalUsers.Count, 0);
-        UserLabel.GetComponent<UILabel>().text = userName;
+        GameObject userLabel = (GameObject)Instantiate(instantiateUser);
+        userLabel.transform.parent = scrollPanel.transform;
+        userLabel.transform.localScale = new Vector3(1, 1, 1);
+        userLabel.transform.localPosition = new Vector3(0, -userLabel.GetComponent<UILabel>().height * totalUsers.Count, 0);
+        userLabel.GetComponent<UILabel>().text = userName;
 
-        UserLabel.GetComponent<UserEditLabel>().ourID = totalUsers.Count;
+        userLabel.GetComponent<UserEditLabel>().ourID = totalUsers.Count;
 
-        totalUsers.Add(UserLabel);
+        totalUsers.Add(userLabel);
 
-        return UserLabel;
+        return userLabel;
     }
 
     public void AddButtonPressed()
@@ -147,11 +147,11 @@ public class EditUsers : MonoBehaviour
         int currentPosition = 0;
         foreach (GameObject g in totalUsers)
         {
-            string temp = m_PlayerManager.CurrentUser.Name;
+            string currentName = m_PlayerManager.CurrentUser.Name;
             TweenPosition.Begin(g, 0.3f, new Vector3(0, -g.GetComponent<UILabel>().height * (currentPosition), 0));
             g.GetComponent<UserEditLabel>().ourID = currentPosition;
             currentPosition++;
-            if (g.GetComponent<UILabel>().text == temp)
+            if (g.GetComponent<UILabel>().text == currentName)
             {
                 UserClicked(g);
             }

@@ -39,8 +39,8 @@ public class EventManager : MonoBehaviour {
 
 	public static List<Func<System.Action, GameController, bool>> OnTryToStartLevel_delegates = new List<Func<System.Action, GameController, bool>>()
 	{		
-		AttempStartLevelFirst,
-		AttempStartLevelDefault,
+		AttemptStartLevelFirst,
+		AttemptStartLevelDefault,
 	};
 	
 	public static List<Func<System.Action, GameController, bool>> OnMetaEnter_delegates = new List<Func<System.Action, GameController, bool>>()
@@ -293,7 +293,7 @@ public class EventManager : MonoBehaviour {
 		return false;
 	}
 
-	static bool AttempStartLevelFirst(System.Action success, GameController game)
+	static bool AttemptStartLevelFirst(System.Action success, GameController game)
 	{
 		if(game.databases.playerManager.CurrentUser.GetCurrentLevel() == 5)
 		{
@@ -312,7 +312,7 @@ public class EventManager : MonoBehaviour {
 		return false;
 	}
 
-	static bool AttempStartLevelDefault(System.Action success, GameController game)
+	static bool AttemptStartLevelDefault(System.Action success, GameController game)
 	{
 		success();
 

@@ -8,9 +8,9 @@ public class FanSpawner : MonoBehaviour
 		return new Vector3(0f, 0.24f, (float)currZ);
 	}
 
-	private Quaternion getCardRot(int cardNr, int totalCards, float sAndle, float eAngle)
+	private Quaternion getCardRot(int cardNr, int totalCards, float sAngle, float eAngle)
 	{
-		return Quaternion.Euler(0f, 0f, Mathf.Lerp(sAndle, eAngle, (float)cardNr / (float)totalCards));
+		return Quaternion.Euler(0f, 0f, Mathf.Lerp(sAngle, eAngle, (float)cardNr / (float)totalCards));
 	}
 
 	private void CreateStack(float sAngle, float eAngle, int cardCount, int groupId)

@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class JokerCounterLabel : MonoBehaviour
 {
-	UILabel text;
+	UILabel label;
 
 	private void Start()
 	{
-		text = GetComponent<UILabel>();
+		label = GetComponent<UILabel>();
 	}
 
 	private void Update()
 	{
-		text.text = CyroTix.HudPowerups.GetJokerRemaining().ToString();
+		label.text = CyroTix.HudPowerups.GetJokerRemaining().ToString();
 	}
 }

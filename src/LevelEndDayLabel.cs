@@ -4,12 +4,12 @@ public class LevelEndDayLabel : MonoBehaviour
 {
 	private Databases databases;
 	private PlayerData player;
-	private UILabel text;
+	private UILabel label;
 
 	private void Start()
 	{
 		player = GameObject.Find("Databases").GetComponent<Databases>().playerManager.CurrentUser;
-		text = GetComponent<UILabel>();
+		label = GetComponent<UILabel>();
 	}
 
 	private void Update()
@@ -33,6 +33,6 @@ public class LevelEndDayLabel : MonoBehaviour
 			time = " - Evening";
 		}
 
-		text.text = "Day " + currentDay + time;
+		label.text = "Day " + currentDay + time;
 	}
 }

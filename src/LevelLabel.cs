@@ -5,18 +5,18 @@ public class LevelLabel : MonoBehaviour
 	private void Start()
 	{
 		this.player = GameObject.Find("Databases").GetComponent<Databases>().playerManager.CurrentUser;
-		this.text = base.GetComponent<UILabel>();
+		this.label = base.GetComponent<UILabel>();
 	}
 
 	private void Update()
 	{
 		int level = (this.player.GetCurrentLevel() - 1) % 4 + 1;
-		this.text.text = level.ToString() + "/4";
+		this.label.text = level.ToString() + "/4";
 	}
 
 	private Databases databases;
 
 	private PlayerData player;
 
-	private UILabel text;
+	private UILabel label;
 }

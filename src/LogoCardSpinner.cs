@@ -8,7 +8,7 @@ public class LogoCardSpinner : MonoBehaviour
 	private void Start()
 	{
 		this.originalPos = base.transform.localPosition;
-		this.oringinalRot = base.transform.rotation.eulerAngles;
+		this.originalRot = base.transform.rotation.eulerAngles;
 		base.StartCoroutine(this.Run());
 	}
 
@@ -22,12 +22,12 @@ public class LogoCardSpinner : MonoBehaviour
 			yield return new WaitForSeconds(this.verticalTimer * 0.8f);
 			bool bChangedYet = false;
 			float timer = 0f;
-			float targetYRot = (this.oringinalRot + new Vector3(0f, this.rotAnglePerCycle, 0f)).y;
+			float targetYRot = (this.originalRot + new Vector3(0f, this.rotAnglePerCycle, 0f)).y;
 			while (timer < this.verticalTimer)
 			{
 				timer += Time.deltaTime;
 				timer = ((timer <= this.verticalTimer) ? timer : this.verticalTimer);
-				float yRot = Mathf.Lerp(this.oringinalRot.y, targetYRot, timer / this.verticalTimer);
+				float yRot = Mathf.Lerp(this.originalRot.y, targetYRot, timer / this.verticalTimer);
 				Vector3 rot = base.transform.rotation.eulerAngles;
 				rot.y = yRot;
 				base.transform.rotation = Quaternion.Euler(rot);
@@ -44,7 +44,7 @@ public class LogoCardSpinner : MonoBehaviour
 
 	private void FinishCycle()
 	{
-		Vector3 halfRot = this.oringinalRot + new Vector3(0f, this.rotAnglePerCycle * -0.5f, 0f);
+		Vector3 halfRot = this.originalRot + new Vector3(0f, this.rotAnglePerCycle * -0.5f, 0f);
 		HOTween.To(base.transform, this.verticalTimer, new TweenParms().Prop("localPosition", this.originalPos).Ease(EaseType.EaseInQuad).Delay(this.hangDelay));
 	}
 
@@ -52,7 +52,7 @@ public class LogoCardSpinner : MonoBehaviour
 
 	private Vector3 originalPos;
 
-	private Vector3 oringinalRot;
+	private Vector3 originalRot;
 
 	private float spinDelay = 7f;
 

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class PyramidSpawner : MonoBehaviour
 {
-	private bool forLoopFunc(int x, int y)
+	private bool isInRow(int x, int y)
 	{
 		bool result = false;
 		if (!this.invert)
@@ -57,7 +57,7 @@ public class PyramidSpawner : MonoBehaviour
 		int cardIndex = 0;
 		for (int y = 0; y < this.height; y++)
 		{
-			for (int x = 0; this.forLoopFunc(x, y); x++)
+			for (int x = 0; this.isInRow(x, y); x++)
 			{
 				GameObject card = UnityEngine.Object.Instantiate(brush.cardPrefab) as GameObject;
 				card.transform.parent = group.transform;

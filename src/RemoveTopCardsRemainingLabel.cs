@@ -5,13 +5,13 @@ public class RemoveTopCardsRemainingLabel : MonoBehaviour
 {
 	private void Start()
 	{
-		this.text = base.GetComponent<UILabel>();
+		this.label = base.GetComponent<UILabel>();
 	}
 
 	private void Update()
 	{
-		this.text.text = HudPowerups.GetClearTopCardsRemaining().ToString();
+		this.label.text = HudPowerups.GetClearTopCardsRemaining().ToString();
 	}
 
-	private UILabel text;
+	private UILabel label;
 }

@@ -103,8 +103,8 @@ public class ShopItemBar : MonoBehaviour
 
         if (listSize < 6)
         {
-            float numberMagic = (listSize % 2 == 0) ? -100 : 0;
-            m_Scroller.CenterOn(m_Scroller.transform.GetChild(cChild), numberMagic);
+            float offset = (listSize % 2 == 0) ? -100 : 0;
+            m_Scroller.CenterOn(m_Scroller.transform.GetChild(cChild), offset);
         }
         else
         {

@@ -22,8 +22,8 @@ public class StackSpawner : MonoBehaviour
 			}
 			else
 			{
-				float angle2 = (float)((i % 2 == 0) ? this.rotVariation : (-this.rotVariation));
-				card.transform.localRotation = Quaternion.Euler(0f, 0f, (!this.rotVariationOn) ? ((float)this.rotVariation) : angle2);
+				float angle = (float)((i % 2 == 0) ? this.rotVariation : (-this.rotVariation));
+				card.transform.localRotation = Quaternion.Euler(0f, 0f, (!this.rotVariationOn) ? ((float)this.rotVariation) : angle);
 				card.transform.localPosition = new Vector3((float)i * this.xSpacing + ((i % 2 != 0) ? this.xVariation : (-this.xVariation)), (float)i * this.ySpacing + ((i % 2 != 0) ? this.yVariation : (-this.yVariation)), (float)z);
 			}
 			z -= 2;

@@ -5,13 +5,13 @@ public class TurnToFaceRemainingLabel : MonoBehaviour
 {
 	private void Start()
 	{
-		this.text = base.GetComponent<UILabel>();
+		this.label = base.GetComponent<UILabel>();
 	}
 
 	private void Update()
 	{
-		this.text.text = HudPowerups.GetTurnToFaceRemaining().ToString();
+		this.label.text = HudPowerups.GetTurnToFaceRemaining().ToString();
 	}
 
-	private UILabel text;
+	private UILabel label;
 }

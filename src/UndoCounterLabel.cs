@@ -5,13 +5,13 @@ public class UndoCounterLabel : MonoBehaviour
 {
 	private void Start()
 	{
-		this.text = base.GetComponent<UILabel>();
+		this.label = base.GetComponent<UILabel>();
 	}
 
 	private void Update()
 	{
-		this.text.text = HudPowerups.GetUndoRemaining().ToString();
+		this.label.text = HudPowerups.GetUndoRemaining().ToString();
 	}
 
-	private UILabel text;
+	private UILabel label;
 }

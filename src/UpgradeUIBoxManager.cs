@@ -63,18 +63,18 @@ public class UpgradeUIBoxManager : MonoBehaviour
             dependency.gameObject.SetActive(true);
             buildingDescription.gameObject.SetActive(false);
 
-            string foo = string.Empty;
+            string missingRequirements = string.Empty;
             foreach (string req in cBuilding.requires)
             {
-                buildingData buildy = m_BuildingsDatabase.GetBuilding(req);
-                if (m_BuildingsDatabase.IsPurchased(buildy))
+                buildingData requiredBuilding = m_BuildingsDatabase.GetBuilding(req);
+                if (m_BuildingsDatabase.IsPurchased(requiredBuilding))
                 {
                     continue;
                 }
-                foo += ScriptLocalization.Get(buildy.titleLabel) + "\n";
+                missingRequirements += ScriptLocalization.Get(requiredBuilding.titleLabel) + "\n";
             }
 
-            dependency.GetComponent<UILabel>().text = foo;
+            dependency.GetComponent<UILabel>().text = missingRequirements;
         }
 
         buildingImage.spriteName = cBuilding.buildingImage;

@@ -56,7 +56,7 @@ namespace CyroTix {
 
 			while(countRemainingCards(lModel) > 0) {
 				
-				bool movepPassed = false;
+				bool movePassed = false;
 				foreach(Card mCard in lModel.m_CardSet.Cards) {
 					
 					mCard.DoUpdate(m_IngameLevel);
@@ -67,11 +67,11 @@ namespace CyroTix {
 							lastCardPlayed = mCard.keCardID;
 						}
 						
-						movepPassed = true;
+						movePassed = true;
 					}
 				}
 				
-				if(!movepPassed) {
+				if(!movePassed) {
 					lastCardPlayed = lModel.selectNextCard();
 					if(lastCardPlayed == CardData.Cards.no_card) {
 						// game over

@@ -168,28 +168,28 @@ namespace CyroTix
                 
 
                 // Generate a random list of cards
-                Array m_CardIDs = System.Enum.GetValues(typeof(CardData.Cards));
-                IList<CardData.Cards> _randomCollycts = new List<CardData.Cards>();
-                IList<int> _usedCardIndexs = new List<int>();
+                Array _allCardIDs = System.Enum.GetValues(typeof(CardData.Cards));
+                IList<CardData.Cards> _randomCollectables = new List<CardData.Cards>();
+                IList<int> _usedCardNos = new List<int>();
 
                 // Generate keys cards, no repeated cards allowed
                 for (int i = 0; i < (CollectableCardsUnlockLevel()*2); i++)
                 {
                     CardData.Cards _cardID = CardData.Cards.no_card;
-                    int _cardIndex = 0;
+                    int _cardNo = 0;
 
                     do
                     {
-                        _cardID = (CardData.Cards)m_CardIDs.GetValue((UnityEngine.Random.Range(1, 52)));
-                        _cardIndex = CardData.CardNo(_cardID);
+                        _cardID = (CardData.Cards)_allCardIDs.GetValue((UnityEngine.Random.Range(1, 52)));
+                        _cardNo = CardData.CardNo(_cardID);
                     }
-                    while (_usedCardIndexs.IndexOf(_cardIndex) != -1);
+                    while (_usedCardNos.IndexOf(_cardNo) != -1);
 
-                    _usedCardIndexs.Add(_cardIndex);
-                    _randomCollycts.Add(_cardID);
+                    _usedCardNos.Add(_cardNo);
+                    _randomCollectables.Add(_cardID);
                 }
 
-                self.playerMgr.CurrentUser.cards = _randomCollycts.OrderBy(c => CardData.CardNo(c)).ToList();
+                self.playerMgr.CurrentUser.cards = _randomCollectables.OrderBy(c => CardData.CardNo(c)).ToList();
                 m_CollectableCards = new List<CardData.Cards>(self.playerMgr.CurrentUser.cards);
             }
         }

@@ -69,7 +69,7 @@ namespace CyroTix
 			};
 			cardRun.onRunContinue += (count, run) => {
 				int gold = 1 + HudPowerups.IncreasedGoldUnlockLevel();
-				controller.AddBonusCold(gold);
+				controller.AddBonusGold(gold);
 				BonusProjectileMover bonus = Instantiate(bonusProjectile) as BonusProjectileMover;
 				bonus.transform.parent = transform;
 				bonus.MoveTo(GetComponentInChildren<LevelGoldCollectedLabel>().transform.position);

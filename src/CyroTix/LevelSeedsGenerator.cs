@@ -21,10 +21,10 @@ namespace CyroTix {
 		public bool useMissingSeedsFile = false;
 		
 		private int goalSeedCount = 100;
-		private float minBount = 0.80f;
-		private float maxBount = 1.10f;
-		private float modBount = 0.30f;
-		private float earlyExitTrashold = 3000;
+		private float minBound = 0.80f;
+		private float maxBound = 1.10f;
+		private float modBound = 0.30f;
+		private float earlyExitThreshold = 3000;
 		
 	
 		private JObject log = new JObject ();
@@ -73,7 +73,7 @@ namespace CyroTix {
 			
 			while(countRemainingCards(lModel) > 0) {
 				
-				bool movepPassed = false;
+				bool movePassed = false;
 				foreach(Card mCard in lModel.m_CardSet.Cards) {
 					
 					mCard.DoUpdate(m_IngameLevel);
@@ -84,11 +84,11 @@ namespace CyroTix {
 							lastCardPlayed = mCard.keCardID;
 						}
 						
-						movepPassed = true;
+						movePassed = true;
 					}
 				}
 				
-				if(!movepPassed) {
+				if(!movePassed) {
 					lastCardPlayed = lModel.selectNextCard();
 					if(lastCardPlayed == CardData.Cards.no_card) {
 						// game over
@@ -101,8 +101,8 @@ namespace CyroTix {
 				
 				if(firstPass) {
 					firstPass = false;
-					returnValue ["firstPassMoveFound"] = movepPassed;
-					if(!movepPassed) {
+					returnValue ["firstPassMoveFound"] = movePassed;
+					if(!movePassed) {
 						count = -1;
 						break;
 					}
@@ -151,11 +151,11 @@ namespace CyroTix {
 				int deckUsed = result["cardsUsed"].Value<int>();
 				bool firstPassFoundMove = result["firstPassMoveFound"].Value<bool>();
 
-				if((deckUsed > -1) && firstPassFoundMove && (deckUsed >= (int)(goalResult * (minBount + mod))) && (deckUsed <= (int)(goalResult * (maxBount + mod)))) {
+				if((deckUsed > -1) && firstPassFoundMove && (deckUsed >= (int)(goalResult * (minBound + mod))) && (deckUsed <= (int)(goalResult * (maxBound + mod)))) {
 
-					string log = "Level: " + cLevel.name + " SeedNo: " + newSeeds.Count + " deckUsed: " + deckUsed + " FP: " + firstPassFoundMove + " min: " + (int)(goalResult * (minBount + mod)) + " max: " + (int)(goalResult * (maxBount + mod)) + " seed: " + seed;
+					string line = "Level: " + cLevel.name + " SeedNo: " + newSeeds.Count + " deckUsed: " + deckUsed + " FP: " + firstPassFoundMove + " min: " + (int)(goalResult * (minBound + mod)) + " max: " + (int)(goalResult * (maxBound + mod)) + " seed: " + seed;
 
-					text = log + "\n" + text;
+					text = line + "\n" + text;
 					
 					newSeeds.Add(seed);
 					jsonSeedData.Add(seed);
@@ -169,7 +169,7 @@ namespace CyroTix {
 				
 				yield return new WaitForEndOfFrame();
 				
-				if((passesMade / (newSeeds.Count + 1.0f)) > earlyExitTrashold) {
+				if((passesMade / (newSeeds.Count + 1.0f)) > earlyExitThreshold) {
 					text = cLevel.name + " failed to complete\n" + text;
 					earlyExit = true;
 				}
@@ -221,7 +221,7 @@ namespace CyroTix {
 				UnityEngine.Object cLevelPrefab = Resources.Load("Prefabs/Levels/" + levelNames[i] );
 				text = "Starting Level: " + cLevelPrefab.name + "\n" + text;
 
-				float modValue = (float)i / (float)levelNames.Length * modBount;
+				float modValue = (float)i / (float)levelNames.Length * modBound;
 				yield return StartCoroutine(runLevel(cLevelPrefab, modValue));
 			}
 			
@@ -262,7 +262,7 @@ namespace CyroTix {
 				UnityEngine.Object cLevelPrefab = Resources.Load( "Prefabs/Levels/" + levelNames[i] );
 				text = "Starting Level: " + cLevelPrefab.name + "\n" + text;
 				
-				float modValue = (float)levelNo / (float)levelList.Length * modBount;
+				float modValue = (float)levelNo / (float)levelList.Length * modBound;
 				yield return StartCoroutine(runLevel(cLevelPrefab, modValue));
 				
 			}
@@ -294,11 +294,11 @@ namespace CyroTix {
 			
 			startLevelNo = configMap["min"].Value<int>();
 			endLevelNo = configMap["max"].Value<int>();
-			minBount = configMap["bmin"].Value<float>();
-			maxBount = configMap["bmax"].Value<float>();
-			modBount = configMap["bmod"].Value<float>();
+			minBound = configMap["bmin"].Value<float>();
+			maxBound = configMap["bmax"].Value<float>();
+			modBound = configMap["bmod"].Value<float>();
 			useMissingSeedsFile = configMap["useMissingSeedsFile"].Value<bool>();
-			earlyExitTrashold = configMap["earlyExitTrashold"].Value<int>();
+			earlyExitThreshold = configMap["earlyExitTrashold"].Value<int>();
 			goalSeedCount = configMap["seeds"].Value<int>();
 			
 			if (useMissingSeedsFile) {
@@ -315,10 +315,10 @@ namespace CyroTix {
 			GUI.TextField(new Rect(620, 70, 150, 50), "PPS: " + pps);
 			GUI.TextField(new Rect(620, 130, 150, 50), "GoalSeeds: " + goalSeedCount);
 			
-			GUI.TextField(new Rect(620, 190, 150, 50), "BoundMax: " + maxBount);
-			GUI.TextField(new Rect(620, 250, 150, 50), "BoundMin: " + minBount);
-			GUI.TextField(new Rect(620, 310, 150, 50), "BoundMod: " + modBount);
-			GUI.TextField(new Rect(620, 370, 150, 50), "Exit Thrashold: " +  earlyExitTrashold);
+			GUI.TextField(new Rect(620, 190, 150, 50), "BoundMax: " + maxBound);
+			GUI.TextField(new Rect(620, 250, 150, 50), "BoundMin: " + minBound);
+			GUI.TextField(new Rect(620, 310, 150, 50), "BoundMod: " + modBound);
+			GUI.TextField(new Rect(620, 370, 150, 50), "Exit Thrashold: " +  earlyExitThreshold);
 			GUI.TextField(new Rect(620, 430, 150, 50), "Levels: " +  count);
 			if(text.Length > 4000) {
 				text = text.Substring(0, 4000);

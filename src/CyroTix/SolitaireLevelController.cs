@@ -71,7 +71,7 @@ namespace CyroTix
 			}
 		}
 		// add a number to the gold (or replayedGoldCollected if replaying) total
-		public void AddBonusCold(int gold)
+		public void AddBonusGold(int gold)
 		{
 			if (!m_IngameLevel.isReplaying) m_IngameLevel.cData.goldCollected += gold;
 			else m_IngameLevel.cData.replayedGoldCollected += gold;

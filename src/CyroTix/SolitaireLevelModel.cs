@@ -453,10 +453,10 @@ namespace CyroTix
 		{
 			if (m_CardDeck.Count == 0)
 				return CardData.Cards.no_card;
-			var title = m_CardDeck [0];
+			var nextCard = m_CardDeck [0];
 			m_CardDeck.RemoveAt (0);
 			currentCardRun.EndRun ();
-			return title;
+			return nextCard;
 		}
 
 		// get the current card deck's top most card
