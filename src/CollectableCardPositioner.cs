@@ -12,9 +12,8 @@ public class CollectableCardPositioner : MonoBehaviour
 		get
 		{
 			int aliveCount = 0;
-			foreach (object obj in base.transform.parent)
+			foreach (Transform child in transform.parent)
 			{
-				Transform child = (Transform)obj;
 				if (child.GetComponentInChildren<Card>().m_Alive)
 				{
 					aliveCount++;
@@ -28,9 +27,9 @@ public class CollectableCardPositioner : MonoBehaviour
 	{
 		get
 		{
-			for (int i = 0; i < base.transform.parent.childCount; i++)
+			for (int i = 0; i < transform.parent.childCount; i++)
 			{
-				if (base.transform.parent.GetChild(i) == base.transform)
+				if (transform.parent.GetChild(i) == transform)
 				{
 					return i;
 				}
@@ -42,10 +41,10 @@ public class CollectableCardPositioner : MonoBehaviour
 	private void Update()
 	{
 		int myIndex = this.myIndex;
-		int childCount = base.transform.parent.childCount;
-		float angle = this.angleSpread / (float)childCount * (float)myIndex - this.angleSpread / 2f;
-		base.transform.localPosition = new Vector3(this.spacing * (float)myIndex, 0f, (float)(-1 * myIndex));
-		base.transform.localRotation = Quaternion.AngleAxis(angle, Vector3.back);
+		int childCount = transform.parent.childCount;
+		float angle = angleSpread / childCount * myIndex - angleSpread / 2f;
+		transform.localPosition = new Vector3(spacing * myIndex, 0f, -myIndex);
+		transform.localRotation = Quaternion.AngleAxis(angle, Vector3.back);
 	}
 
 	public float spacing = 0.03f;

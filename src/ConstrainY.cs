@@ -4,12 +4,12 @@ public class ConstrainY : MonoBehaviour
 {
 	private void Awake()
 	{
-		this.worldOffset = this.target.transform.position.y - base.transform.position.y;
+		worldOffset = target.transform.position.y - transform.position.y;
 	}
 
 	private void Update()
 	{
-		base.transform.position = new Vector3(base.transform.position.x, this.target.transform.position.y - this.worldOffset, base.transform.position.z);
+		transform.position = new Vector3(transform.position.x, target.transform.position.y - worldOffset, transform.position.z);
 	}
 
 	public Transform target;

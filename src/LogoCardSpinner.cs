@@ -7,30 +7,30 @@ public class LogoCardSpinner : MonoBehaviour
 {
 	private void Start()
 	{
-		this.originalPos = base.transform.localPosition;
-		this.originalRot = base.transform.rotation.eulerAngles;
-		base.StartCoroutine(this.Run());
+		originalPos = transform.localPosition;
+		originalRot = transform.rotation.eulerAngles;
+		StartCoroutine(Run());
 	}
 
 	private IEnumerator Run()
 	{
 		for (;;)
 		{
-			Vector3 target = base.transform.localPosition;
+			Vector3 target = transform.localPosition;
 			target.y = -60f;
-			HOTween.To(base.transform, this.verticalTimer, new TweenParms().Prop("localPosition", target).Ease(EaseType.EaseOutQuad).OnComplete(new TweenDelegate.TweenCallback(this.FinishCycle)));
-			yield return new WaitForSeconds(this.verticalTimer * 0.8f);
+			HOTween.To(transform, verticalTimer, new TweenParms().Prop("localPosition", target).Ease(EaseType.EaseOutQuad).OnComplete(FinishCycle));
+			yield return new WaitForSeconds(verticalTimer * 0.8f);
 			bool bChangedYet = false;
 			float timer = 0f;
-			float targetYRot = (this.originalRot + new Vector3(0f, this.rotAnglePerCycle, 0f)).y;
-			while (timer < this.verticalTimer)
+			float targetYRot = (originalRot + new Vector3(0f, rotAnglePerCycle, 0f)).y;
+			while (timer < verticalTimer)
 			{
 				timer += Time.deltaTime;
-				timer = ((timer <= this.verticalTimer) ? timer : this.verticalTimer);
-				float yRot = Mathf.Lerp(this.originalRot.y, targetYRot, timer / this.verticalTimer);
-				Vector3 rot = base.transform.rotation.eulerAngles;
+				timer = ((timer <= verticalTimer) ? timer : verticalTimer);
+				float yRot = Mathf.Lerp(originalRot.y, targetYRot, timer / verticalTimer);
+				Vector3 rot = transform.rotation.eulerAngles;
 				rot.y = yRot;
-				base.transform.rotation = Quaternion.Euler(rot);
+				transform.rotation = Quaternion.Euler(rot);
 				if (yRot >= targetYRot / 2f && !bChangedYet)
 				{
 					Debug.Log("Swap Card");
@@ -38,14 +38,13 @@ public class LogoCardSpinner : MonoBehaviour
 				}
 				yield return null;
 			}
-			yield return new WaitForSeconds(this.spinDelay);
+			yield return new WaitForSeconds(spinDelay);
 		}
 	}
 
 	private void FinishCycle()
 	{
-		Vector3 halfRot = this.originalRot + new Vector3(0f, this.rotAnglePerCycle * -0.5f, 0f);
-		HOTween.To(base.transform, this.verticalTimer, new TweenParms().Prop("localPosition", this.originalPos).Ease(EaseType.EaseInQuad).Delay(this.hangDelay));
+		HOTween.To(transform, verticalTimer, new TweenParms().Prop("localPosition", originalPos).Ease(EaseType.EaseInQuad).Delay(hangDelay));
 	}
 
 	private bool active;

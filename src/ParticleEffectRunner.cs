@@ -9,34 +9,34 @@ public class ParticleEffectRunner : MonoBehaviour
 		position.z = 0f;
 		if (worldSpace)
 		{
-			base.transform.position = position;
+			transform.position = position;
 		}
 		else
 		{
-			base.transform.localPosition = position;
+			transform.localPosition = position;
 		}
-		base.transform.localScale = new Vector3(0.38f, 0.38f, 0.38f);
-		this.PlayParticles();
+		transform.localScale = new Vector3(0.38f, 0.38f, 0.38f);
+		PlayParticles();
 	}
 
 	private void PlayParticles()
 	{
-		this.particles.Play(true);
-		if (this.soundClipName != null && this.soundClipName != string.Empty)
+		particles.Play(true);
+		if (soundClipName != null && soundClipName != string.Empty)
 		{
-			SoundManager.PlayCappedSFX(this.soundClipName, "particles" + this.soundClipName);
+			SoundManager.PlayCappedSFX(soundClipName, "particles" + soundClipName);
 		}
-		base.StartCoroutine(this.CheckIfAlive());
+		StartCoroutine(CheckIfAlive());
 	}
 
 	private IEnumerator CheckIfAlive()
 	{
-		while (this.particles != null)
+		while (particles != null)
 		{
 			yield return new WaitForSeconds(0.5f);
-			if (!this.particles.IsAlive(true))
+			if (!particles.IsAlive(true))
 			{
-				UnityEngine.Object.Destroy(base.gameObject);
+				Destroy(gameObject);
 				break;
 			}
 		}

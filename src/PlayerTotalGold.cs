@@ -4,14 +4,14 @@ public class PlayerTotalGold : MonoBehaviour
 {
 	private void Start()
 	{
-		this.mPlayerData = GameObject.Find("Databases").GetComponent<Databases>().playerManager.CurrentUser;
-		this.myLabel = base.GetComponent<UILabel>();
+		mPlayerData = GameObject.Find("Databases").GetComponent<Databases>().playerManager.CurrentUser;
+		myLabel = GetComponent<UILabel>();
 	}
 
 	private void Update()
 	{
-		int coins = this.mPlayerData.GetCoins();
-		this.myLabel.text = coins.ToString();
+		int coins = mPlayerData.GetCoins();
+		myLabel.text = coins.ToString();
 	}
 
 	private Databases databases;

@@ -6,9 +6,9 @@ public class PyramidSpawner : MonoBehaviour
 	private bool isInRow(int x, int y)
 	{
 		bool result = false;
-		if (!this.invert)
+		if (!invert)
 		{
-			result = x < this.width - y;
+			result = x < width - y;
 		}
 		else
 		{
@@ -19,57 +19,57 @@ public class PyramidSpawner : MonoBehaviour
 
 	private Vector3 getCardPos(int x, int y, int currZ)
 	{
-		switch (this.pyramidAngle)
+		switch (pyramidAngle)
 		{
-		case PyramidSpawner.Direction.right:
-			if (!this.invert)
+		case Direction.right:
+			if (!invert)
 			{
-				return new Vector3((float)y * this.ySpacing * 1.2f, ((float)x + (float)y * 0.5f) * 0.42f, (float)currZ);
+				return new Vector3(y * ySpacing * 1.2f, (x + y * 0.5f) * 0.42f, currZ);
 			}
-			return new Vector3((float)y * this.ySpacing * 1.2f, ((float)x + (float)(this.height - y) * 0.5f) * 0.42f, (float)currZ);
-		case PyramidSpawner.Direction.down:
-			if (!this.invert)
+			return new Vector3(y * ySpacing * 1.2f, (x + (height - y) * 0.5f) * 0.42f, currZ);
+		case Direction.down:
+			if (!invert)
 			{
-				return new Vector3(((float)x + (float)y * 0.5f) * this.xSpacing, (float)y * -this.ySpacing, (float)currZ);
+				return new Vector3((x + y * 0.5f) * xSpacing, y * -ySpacing, currZ);
 			}
-			return new Vector3(((float)x + (float)(this.height - y) * 0.5f) * this.xSpacing, (float)y * -this.ySpacing, (float)currZ);
-		case PyramidSpawner.Direction.left:
-			if (!this.invert)
+			return new Vector3((x + (height - y) * 0.5f) * xSpacing, y * -ySpacing, currZ);
+		case Direction.left:
+			if (!invert)
 			{
-				return new Vector3((float)y * -this.ySpacing * 1.2f, ((float)x + (float)y * 0.5f) * 0.42f, (float)currZ);
+				return new Vector3(y * -ySpacing * 1.2f, (x + y * 0.5f) * 0.42f, currZ);
 			}
-			return new Vector3((float)y * -this.ySpacing * 1.2f, ((float)x + (float)(this.height - y) * 0.5f) * 0.42f, (float)currZ);
+			return new Vector3(y * -ySpacing * 1.2f, (x + (height - y) * 0.5f) * 0.42f, currZ);
 		default:
-			if (!this.invert)
+			if (!invert)
 			{
-				return new Vector3(((float)x + (float)y * 0.5f) * this.xSpacing, (float)y * this.ySpacing, (float)currZ);
+				return new Vector3((x + y * 0.5f) * xSpacing, y * ySpacing, currZ);
 			}
-			return new Vector3(((float)x + (float)(this.height - y) * 0.5f) * this.xSpacing, (float)y * this.ySpacing, (float)currZ);
+			return new Vector3((x + (height - y) * 0.5f) * xSpacing, y * ySpacing, currZ);
 		}
 	}
 
 	[ContextMenu("CreateCards")]
 	public void CreateCards()
 	{
-		CardBrush brush = base.GetComponent<CardBrush>();
-		GameObject group = UnityEngine.Object.Instantiate(brush.cardGroupPrefab) as GameObject;
-		int z = this.width * this.height * 2;
+		CardBrush brush = GetComponent<CardBrush>();
+		GameObject group = Instantiate(brush.cardGroupPrefab) as GameObject;
+		int z = width * height * 2;
 		int cardIndex = 0;
-		for (int y = 0; y < this.height; y++)
+		for (int y = 0; y < height; y++)
 		{
-			for (int x = 0; this.isInRow(x, y); x++)
+			for (int x = 0; isInRow(x, y); x++)
 			{
-				GameObject card = UnityEngine.Object.Instantiate(brush.cardPrefab) as GameObject;
+				GameObject card = Instantiate(brush.cardPrefab) as GameObject;
 				card.transform.parent = group.transform;
 				card.name = "Card " + cardIndex;
-				card.transform.localPosition = this.getCardPos(x, y, z);
+				card.transform.localPosition = getCardPos(x, y, z);
 				cardIndex++;
 				z -= 2;
 			}
 		}
 	}
 
-	public PyramidSpawner.Direction pyramidAngle;
+	public Direction pyramidAngle;
 
 	public bool invert;
 

@@ -5,12 +5,12 @@ public class RemoveTopCardsRemainingLabel : MonoBehaviour
 {
 	private void Start()
 	{
-		this.label = base.GetComponent<UILabel>();
+		label = GetComponent<UILabel>();
 	}
 
 	private void Update()
 	{
-		this.label.text = HudPowerups.GetClearTopCardsRemaining().ToString();
+		label.text = HudPowerups.GetClearTopCardsRemaining().ToString();
 	}
 
 	private UILabel label;

@@ -6,25 +6,25 @@ public class StackSpawner : MonoBehaviour
 	[ContextMenu("CreateCards")]
 	public void CreateCards()
 	{
-		CardBrush brush = base.GetComponent<CardBrush>();
-		GameObject group = UnityEngine.Object.Instantiate(brush.cardGroupPrefab) as GameObject;
-		int z = this.cards * 2;
-		for (int i = 0; i < this.cards; i++)
+		CardBrush brush = GetComponent<CardBrush>();
+		GameObject group = Instantiate(brush.cardGroupPrefab) as GameObject;
+		int z = cards * 2;
+		for (int i = 0; i < cards; i++)
 		{
-			GameObject card = UnityEngine.Object.Instantiate(brush.cardPrefab) as GameObject;
+			GameObject card = Instantiate(brush.cardPrefab) as GameObject;
 			card.transform.parent = group.transform;
 			card.name = "Card " + i;
-			if (this.invertVariation)
+			if (invertVariation)
 			{
-				float angle = (float)((i % 2 == 0) ? this.rotVariation : (-this.rotVariation));
-				card.transform.localRotation = Quaternion.Euler(0f, 0f, (!this.rotVariationOn) ? ((float)this.rotVariation) : angle);
-				card.transform.localPosition = new Vector3((float)i * this.xSpacing + ((i % 2 == 0) ? this.xVariation : (-this.xVariation)), (float)i * this.ySpacing + ((i % 2 == 0) ? this.yVariation : (-this.yVariation)), (float)z);
+				float angle = (i % 2 == 0) ? rotVariation : (-rotVariation);
+				card.transform.localRotation = Quaternion.Euler(0f, 0f, (!rotVariationOn) ? rotVariation : angle);
+				card.transform.localPosition = new Vector3(i * xSpacing + ((i % 2 == 0) ? xVariation : (-xVariation)), i * ySpacing + ((i % 2 == 0) ? yVariation : (-yVariation)), z);
 			}
 			else
 			{
-				float angle = (float)((i % 2 == 0) ? this.rotVariation : (-this.rotVariation));
-				card.transform.localRotation = Quaternion.Euler(0f, 0f, (!this.rotVariationOn) ? ((float)this.rotVariation) : angle);
-				card.transform.localPosition = new Vector3((float)i * this.xSpacing + ((i % 2 != 0) ? this.xVariation : (-this.xVariation)), (float)i * this.ySpacing + ((i % 2 != 0) ? this.yVariation : (-this.yVariation)), (float)z);
+				float angle = (i % 2 == 0) ? rotVariation : (-rotVariation);
+				card.transform.localRotation = Quaternion.Euler(0f, 0f, (!rotVariationOn) ? rotVariation : angle);
+				card.transform.localPosition = new Vector3(i * xSpacing + ((i % 2 != 0) ? xVariation : (-xVariation)), i * ySpacing + ((i % 2 != 0) ? yVariation : (-yVariation)), z);
 			}
 			z -= 2;
 		}

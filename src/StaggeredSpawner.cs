@@ -6,18 +6,18 @@ public class StaggeredSpawner : MonoBehaviour
 	[ContextMenu("CreateCards")]
 	public void CreateCards()
 	{
-		CardBrush brush = base.GetComponent<CardBrush>();
-		GameObject group = UnityEngine.Object.Instantiate(brush.cardGroupPrefab) as GameObject;
-		int z = this.width * this.height * 2;
+		CardBrush brush = GetComponent<CardBrush>();
+		GameObject group = Instantiate(brush.cardGroupPrefab) as GameObject;
+		int z = width * height * 2;
 		int cardIndex = 0;
-		for (int i = 0; i < this.height; i++)
+		for (int i = 0; i < height; i++)
 		{
-			for (int j = 0; j < this.width - i % 2; j++)
+			for (int j = 0; j < width - i % 2; j++)
 			{
-				GameObject card = UnityEngine.Object.Instantiate(brush.cardPrefab) as GameObject;
+				GameObject card = Instantiate(brush.cardPrefab) as GameObject;
 				card.transform.parent = group.transform;
 				card.name = "Card " + cardIndex;
-				card.transform.localPosition = new Vector3(((float)j + (float)i * 0.5f) * this.xSpacing, (float)i * this.ySpacing, (float)z);
+				card.transform.localPosition = new Vector3((j + i * 0.5f) * xSpacing, i * ySpacing, z);
 				z -= 2;
 				cardIndex++;
 			}

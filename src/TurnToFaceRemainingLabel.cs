@@ -5,12 +5,12 @@ public class TurnToFaceRemainingLabel : MonoBehaviour
 {
 	private void Start()
 	{
-		this.label = base.GetComponent<UILabel>();
+		label = GetComponent<UILabel>();
 	}
 
 	private void Update()
 	{
-		this.label.text = HudPowerups.GetTurnToFaceRemaining().ToString();
+		label.text = HudPowerups.GetTurnToFaceRemaining().ToString();
 	}
 
 	private UILabel label;

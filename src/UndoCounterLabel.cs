@@ -5,12 +5,12 @@ public class UndoCounterLabel : MonoBehaviour
 {
 	private void Start()
 	{
-		this.label = base.GetComponent<UILabel>();
+		label = GetComponent<UILabel>();
 	}
 
 	private void Update()
 	{
-		this.label.text = HudPowerups.GetUndoRemaining().ToString();
+		label.text = HudPowerups.GetUndoRemaining().ToString();
 	}
 
 	private UILabel label;

@@ -6,21 +6,21 @@ namespace CyroTix
 	{
 		private void Start()
 		{
-			this.myUI = NGUITools.FindInParents<IngameUI>(base.gameObject);
-			this.mPlayerData = GameObject.Find("Databases").GetComponent<Databases>().playerManager.CurrentUser;
-			this.myLabel = base.GetComponent<UILabel>();
+			myUI = NGUITools.FindInParents<IngameUI>(gameObject);
+			mPlayerData = GameObject.Find("Databases").GetComponent<Databases>().playerManager.CurrentUser;
+			myLabel = GetComponent<UILabel>();
 		}
 
 		private void Update()
 		{
-			if (this.myUI.isReplaying)
+			if (myUI.isReplaying)
 			{
-				this.myLabel.text = "Replay";
+				myLabel.text = "Replay";
 			}
 			else
 			{
-				int gold = this.controller.GoldCount + this.mPlayerData.GetDeckCoins();
-				this.myLabel.text = gold.ToString();
+				int gold = controller.GoldCount + mPlayerData.GetDeckCoins();
+				myLabel.text = gold.ToString();
 			}
 		}
 
