@@ -90,7 +90,6 @@ public class AddNewUser : MonoBehaviour
     private void OnDisable()
     {
         inputBox.value = string.Empty;
-        inputBox.value = string.Empty;
         notification.alpha = 0;
     }
     #endregion

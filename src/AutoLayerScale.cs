@@ -30,8 +30,8 @@ public class AutoLayerScale : MonoBehaviour
         {
             case ScaleType.Crop:
                 {
-                    float horizScale = (float)Screen.width / (float)VirtualWidth;
-                    float vertScale = (float)Screen.height / (float)VirtualHeight;
+                    float horizScale = (float)Screen.width / VirtualWidth;
+                    float vertScale = (float)Screen.height / VirtualHeight;
                     float scale = (horizScale > vertScale) ? horizScale : vertScale;
 
                     scaleX = scale;
@@ -45,16 +45,16 @@ public class AutoLayerScale : MonoBehaviour
 
             case ScaleType.Fill:
                 {
-                    scaleX = (float)Screen.width / (float)VirtualWidth;
-                    scaleY = (float)Screen.height / (float)VirtualHeight;
+                    scaleX = (float)Screen.width / VirtualWidth;
+                    scaleY = (float)Screen.height / VirtualHeight;
 
                     break;
                 }
 
             case ScaleType.Fit:
                 {
-                    float horizScale = (float)Screen.width / (float)VirtualWidth;
-                    float vertScale = (float)Screen.height / (float)VirtualHeight;
+                    float horizScale = (float)Screen.width / VirtualWidth;
+                    float vertScale = (float)Screen.height / VirtualHeight;
                     float scale = (horizScale < vertScale) ? horizScale : vertScale;
 
                     scaleX = scale;

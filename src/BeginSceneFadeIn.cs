@@ -9,8 +9,7 @@ public class BeginSceneFadeIn : MonoBehaviour
 
     void Start ()
     {
-        UITexture temp = GetComponent<UITexture>();
-        HOTween.To(temp, 1.0f, new TweenParms().Prop("alpha", 1.0f).Ease(EaseType.EaseInOutSine).OnComplete(Final));
+        HOTween.To(GetComponent<UITexture>(), 1.0f, new TweenParms().Prop("alpha", 1.0f).Ease(EaseType.EaseInOutSine).OnComplete(Final));
         
         
 	}

@@ -96,9 +96,7 @@ public class BeginSceneTween : MonoBehaviour
             transform.localPosition = newPos;
         }
 
-        Vector3 newTo = new Vector3(0, 0, 0);
-
-        HOTween.To (transform, tweenDuration, new TweenParms().Prop(propPosString, newTo).Ease(m_easyType));
+        HOTween.To (transform, tweenDuration, new TweenParms().Prop(propPosString, Vector3.zero).Ease(m_easyType));
     }
 
     void Out(TWEENFROM _tweenDir, bool _isWorldSpace)

@@ -189,8 +189,6 @@ public class GameController : MonoBehaviour
 		// Dispatch meta screen entering event for tutorials.
 		EventManager.OnMetaEnter(null, this);
 
-        int currentDoor = databases.playerManager.CurrentUser.GetAdventLevel();
-
         // Update snow particles.
         UpdateSnowParticles();
 

@@ -13,7 +13,7 @@ public class HandRunManager : MonoBehaviour
 
 	public void ManageStars(int day, int part, bool completedSet = true)
 	{
-		runUnlocks.gameObject.SetActive(true);
+		runUnlocks.SetActive(true);
 		// Is day totally finished
 		bool isFullyCompletedDay = mDatabase.playerManager.CurrentUser.IsFullyCompletedDay(day);
 

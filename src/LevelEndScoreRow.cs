@@ -8,9 +8,7 @@ public class LevelEndScoreRow : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        GameObject db = GameObject.Find("Databases");
-        Databases data = db.GetComponent<Databases>();
-        currentPlayer = data.playerManager.CurrentUser;
+        currentPlayer = GameObject.Find("Databases").GetComponent<Databases>().playerManager.CurrentUser;
     }
 
     // Update is called once per frame

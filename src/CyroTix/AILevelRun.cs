@@ -41,10 +41,7 @@ namespace CyroTix {
 
 
 			SolitaireLevelModel lModel = m_IngameLevel.cData;
-			CardData.Cards lastCardPlayed = CardData.Cards.no_card;
-
-			
-			lastCardPlayed = lModel.selectNextCard();
+			CardData.Cards lastCardPlayed = lModel.selectNextCard();
 
 
 			int count = 0;
@@ -100,7 +97,7 @@ namespace CyroTix {
 			UnityRandom seeder = new UnityRandom();
 			
 			for (int i = 0; i < playCount; i++) {
-				int cResult = runTest(cLevel, (int)seeder.Range(1000000, 999999999));
+				int cResult = runTest(cLevel, seeder.Range(1000000, 999999999));
 
 				if (cResult > -1)
 				{
@@ -121,11 +118,11 @@ namespace CyroTix {
 				average = (totalDeckCards / successCount).ToString();
 			}
 
-			int failurePercent = (int)((float)totalIncomplete / (float)playCount * 100);
+			int failurePercent = (int)((float)totalIncomplete / playCount * 100);
 
 			JObject entry = new JObject ();
 			entry ["Averadge_Over"] = successCount.ToString ();
-			entry ["Cards_Average"] = average.ToString ();
+			entry ["Cards_Average"] = average;
 			entry ["Failures"] = totalIncomplete.ToString ();
 			entry ["Failures_Percent"] = failurePercent.ToString ();
 			entry ["Cards_Max"] = maxDeckCards.ToString ();
@@ -161,9 +158,9 @@ namespace CyroTix {
 				File.Delete(fileName);
 			}
 
-			StreamWriter sr = File.CreateText (fileName);
-			sr.Write (logString);
-			sr.Close ();
+			StreamWriter writer = File.CreateText (fileName);
+			writer.Write (logString);
+			writer.Close ();
 
 			UnityEngine.Debug.Log ("COMPLETE!, output file: " + fileName);
 			yield return null;
@@ -193,9 +190,9 @@ namespace CyroTix {
 				File.Delete(fileName);
 			}
 			
-			StreamWriter sr = File.CreateText (fileName);
-			sr.Write (logString);
-			sr.Close ();
+			StreamWriter writer = File.CreateText (fileName);
+			writer.Write (logString);
+			writer.Close ();
 			
 			UnityEngine.Debug.Log ("COMPLETE!, output file: " + fileName);
 			yield return null;

@@ -78,8 +78,6 @@ namespace CyroTix{
 			
 			mySprite.scale = new Vector3(-1,1,1);
 			updateSprite();
-			
-			updateSprite();
 			spinner.transform.localRotation = Quaternion.AngleAxis(180,new Vector3(0,1,0));
 			
 			Quaternion cardSpin = Quaternion.AngleAxis(90,new Vector3(0,1,0));

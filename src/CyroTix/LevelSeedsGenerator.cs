@@ -57,10 +57,7 @@ namespace CyroTix {
 			m_IngameLevel.cardCount = goalSeedNumber;
 			
 			SolitaireLevelModel lModel = m_IngameLevel.cData;
-			CardData.Cards lastCardPlayed = CardData.Cards.no_card;
-			
-			
-			lastCardPlayed = lModel.selectNextCard();
+			CardData.Cards lastCardPlayed = lModel.selectNextCard();
 			
 			
 			int count = 0;
@@ -140,7 +137,7 @@ namespace CyroTix {
 				int goalResult = m_IngameLevel.cardsInDeckRequired;
 				lvlName = m_IngameLevel.name;
 				
-				int seed = (int)seeder.Range(1000000, 999999999);
+				int seed = seeder.Range(1000000, 999999999);
 
 				if(newSeeds.Contains(seed)) {	// no repeates
 					continue;
@@ -207,9 +204,9 @@ namespace CyroTix {
 				File.Delete (fileName);
 			}
 			
-			StreamWriter sr = File.CreateText (fileName);
-			sr.Write (message);
-			sr.Close ();
+			StreamWriter writer = File.CreateText (fileName);
+			writer.Write (message);
+			writer.Close ();
 		}
 
 		IEnumerator runLevelSet() {
@@ -221,7 +218,7 @@ namespace CyroTix {
 				UnityEngine.Object cLevelPrefab = Resources.Load("Prefabs/Levels/" + levelNames[i] );
 				text = "Starting Level: " + cLevelPrefab.name + "\n" + text;
 
-				float modValue = (float)i / (float)levelNames.Length * modBound;
+				float modValue = (float)i / levelNames.Length * modBound;
 				yield return StartCoroutine(runLevel(cLevelPrefab, modValue));
 			}
 			
@@ -262,7 +259,7 @@ namespace CyroTix {
 				UnityEngine.Object cLevelPrefab = Resources.Load( "Prefabs/Levels/" + levelNames[i] );
 				text = "Starting Level: " + cLevelPrefab.name + "\n" + text;
 				
-				float modValue = (float)levelNo / (float)levelList.Length * modBound;
+				float modValue = (float)levelNo / levelList.Length * modBound;
 				yield return StartCoroutine(runLevel(cLevelPrefab, modValue));
 				
 			}
