@@ -15,7 +15,7 @@ public class EventManager : MonoBehaviour {
 	{
 		ShowIceHelp,
 		ShowSnowHelp,
-		ShowVineHelp,
+		ShowHollyHelp,
 		StartLevelDefault,
 	};
 	
@@ -135,7 +135,7 @@ public class EventManager : MonoBehaviour {
 		return false;
 	}
 	
-	static bool ShowVineHelp(System.Action success, SolitaireLevelController levelController)
+	static bool ShowHollyHelp(System.Action success, SolitaireLevelController levelController)
 	{
 		int level = levelController.databases.playerManager.CurrentUser.GetCurrentLevel();
 		
